@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+public class DebugPosition : MonoBehaviour
+{
+    void Update()
+    {
+        Debug.Log(transform.position);
+    }
+}

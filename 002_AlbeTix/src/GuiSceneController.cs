@@ -1,0 +1,32 @@
+using System;
+using DG.Tweening;
+using UnityEngine.UI;
+using UnityEngine;
+
+public class GuiSceneController : MonoBehaviour {
+
+	[SerializeField]private GameObject[] Gui;
+
+	void Start () {
+		Resources.UnloadUnusedAssets ();
+		GC.Collect ();
+		
+		if (Game.Instance.nextGui != string.Empty) {
+			GameObject newG = Instantiate (getGui (Game.Instance.nextGui));
+			Game.Instance.nextGui = string.Empty;
+			
+		}
+	}
+	
+	public GameObject getGui(string pName){
+		GameObject g = null;
+		
+		for (int i = Gui.Length-1; i >= 0; i--) {
+			if(Gui[i].name == pName){
+				g = Gui[i];
+			}
+		}
+		return g;
+	}
+
+}

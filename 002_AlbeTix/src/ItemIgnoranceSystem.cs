@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class ItemIgnoranceSystem : MonoBehaviour
+{		
+	public abstract bool IgnoreItem(int index );		
+}

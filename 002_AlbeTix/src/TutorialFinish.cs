@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TutorialFinish : MonoBehaviour {
+
+
+    void Awake()
+    {
+        PlayerPrefs.SetInt("TutorialFinishedAndroid", 1);
+    }
+}
