@@ -16,7 +16,7 @@ public class CardPrize : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-        if (Game.Instance.lastBonus == eBonusType.chines)
+        if (Game.Instance.lastBonus == eTypeBonusStage.bonusChina)
         {
             cardsMaterial.SetTexture("_MainTex", chinaCards);
         }

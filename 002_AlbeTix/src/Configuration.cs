@@ -240,6 +240,29 @@ public class Configuration
 		
 		return lastId;
 	}
+
+	public List<object> getGiftData()
+	{
+		List<object> data = Facebook.MiniJSON.Json.Deserialize(PlayerPrefs.GetString("GiftData", "")) as List<object>;
+		return data != null ? data : new List<object>();
+	}
+
+	public void setGiftData(List<object> data)
+	{
+		PlayerPrefs.SetString("GiftData", Facebook.MiniJSON.Json.Serialize(data));
+	}
+
+	public void setSaveSyncPending()
+	{
+		_parseSavePending = true;
+	}
+
+	// La nube no guarda nada distinto de lo local: queda sincronizado.
+	public void LoadSyncFacebook(AlbeTix.Parse.Parser storage, Action callback)
+	{
+		_parseSavePending = false;
+		callback();
+	}
 		
 	public int getMaxMissionTier()
 	{

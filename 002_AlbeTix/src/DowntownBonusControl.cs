@@ -90,7 +90,7 @@ public class DowntownBonusControl : ABonus {
 			AnalyticsUtils.SaveEventLoseModuleBonus (moduleId);
             JPAnalyticsController.Instance.LevelDie(moduleId);
 		}
-        Game.Instance.Sounds.bonusFinishBonusComplete ();
+        if (isBonusFinished) Game.Instance.Sounds.bonusFinishBonusComplete (); else Game.Instance.Sounds.bonusFinishBonusFailed ();
         Game.Instance.Music.playInGameMusic ();
 	}
 	public override void continueGame (float timeContinue, bool isBonusFinished){

@@ -66,6 +66,8 @@ public class FBGiftItem : MonoBehaviour {
                 break;
             case eSurpriseType.boards1: _pictureBoards.gameObject.SetActive(true);
                 break;
+            case eSurpriseType.keys1: _pictureRubi.gameObject.SetActive(true);
+                break;
         }
     }
 }

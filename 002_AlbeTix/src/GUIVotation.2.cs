@@ -222,6 +222,10 @@ public abstract class GUIVotation : MonoBehaviour
             Custom("vote", "cancel").
             Build();
 
+        StartCoroutine(result.Send(delegate (bool success) {
+            Debug.Log(string.Format("BxServerExperimentResult.Send: {0}", success.ToString()));
+        }));
+
         ExitForce();
     }
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using NorteRia.Analytics;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using DebugWrapper;
@@ -175,6 +174,11 @@ public class Game : MonoBehaviour, IBXListener
 	public ObjectSpawner objectSpawner
 	{
 		get { return _objectSpawner; }
+	}
+
+	public FacebookManager FacebookManager
+	{
+		get { return GetComponent<FacebookManager>(); }
 	}
 
 	public bool NewRecord
@@ -834,7 +838,7 @@ public class Game : MonoBehaviour, IBXListener
 	int _powerUpCount;
 	public void PickupPowerUp() {
 		_powerUpCount++;
-		GoogleGameEvents.OnPickUpPowerUp(_powerUpCount);
+		GoogleGameEvents.PickUpPowerUp(_powerUpCount);
 	}
 
 	public void setCollectableBonusCollided(eTypeSurpriseBonus e)
@@ -1111,6 +1115,12 @@ public class Game : MonoBehaviour, IBXListener
 		_guardController.transform.position = _playerController.transform.position - Vector3.forward*GuardMaxDistance;
         Init();
 		setInitGame();
+	}
+
+	// Rubies para seguir: se doblan con cada continuacion de la partida.
+	public int getRubiesToContinue()
+	{
+		return 1 << (_runCount - 1);
 	}
 
 	public void DoubleCoins()

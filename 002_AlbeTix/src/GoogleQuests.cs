@@ -14,6 +14,7 @@ public class GoogleQuests : UnityEngine.MonoBehaviour
 	private int totalMetrosPartida = 15000;
 	private int totalMonedasPartida = 1500;
 	private int totalPowerUpsPartida = 15;
+	private float metrosAnteriores;
 
 	private void OnEnable ()
 	{
@@ -87,9 +88,10 @@ public class GoogleQuests : UnityEngine.MonoBehaviour
 
 	private void AddDistance (float total)
 	{
-		if (total == totalMetrosPartida) {
+		if (total >= totalMetrosPartida && metrosAnteriores < totalMetrosPartida) {
 			GoogleServiceManager.instance.IncrementEvent (IDEventRecorrerTotalMetrosPartida, 1u);
 		}
+		metrosAnteriores = total;
 	}
 
 }

@@ -1,8 +1,6 @@
-using Boomlagoon.JSON;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using Language.Components;
-using PhysicalObjects.UserInterface.SpecialOffers;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using AlbeTix.UnityServicesIAP;
-using AlbeTix.Common;
 using System;
 using Language.Components;
 
@@ -264,7 +263,7 @@ public class GuiContinue : MonoBehaviour, IBXListener {
 		} else {
 			_textRevives.text = MyStore.Instance.getProductCount ("revives").ToString ();
 		}
-		priceText.text = revivePack.data.localizedPriceString;
+		priceText.text = revivePack.data != null ? revivePack.data.localizedPriceString : "--";
 		quantityText.SetAttribute(ServerParameters.Instance.GetIAPPackQuantity("revivepack"));
 	}
 

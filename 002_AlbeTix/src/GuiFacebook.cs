@@ -503,9 +503,9 @@ public class GuiFacebook : MonoBehaviour {
 
         switch (item.Gift.surprise)
         {
-            case eSurpriseType.boards1:    MyStore.Instance.FindProduct("boards").Quantity += item.Gift.stock; break;
-            case eSurpriseType.coins1:     MyStore.Instance.FindCoin().Stock               += item.Gift.stock; break;
-            case eSurpriseType.keys1:      MyStore.Instance.FindProduct("keys").Quantity   += item.Gift.stock; break;
+            case eSurpriseType.boards1:    MyStore.Instance.FindProduct("boards").stock += item.Gift.stock; break;
+            case eSurpriseType.coins1:     MyStore.Instance.FindCoin().stock               += item.Gift.stock; break;
+            case eSurpriseType.keys1:      MyStore.Instance.FindProduct("keys").stock   += item.Gift.stock; break;
         }
         //Guardar el resultado! y ahora que mueva el item e indique que esta completado 
         MyStore.Instance.Save();
@@ -568,6 +568,7 @@ public class GuiFacebook : MonoBehaviour {
         if (Quitar != -1)
         {
             _giftList.RemoveAt(Quitar);
+            _giftIndex--;
             Destroy(item.gameObject);
             SetDragLimit();
         }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Facebook.MiniJSON;
-using Facebook.Graph;
 
 public class GuiFacebookCharacter : MonoBehaviour {
 	
@@ -45,7 +44,7 @@ public class GuiFacebookCharacter : MonoBehaviour {
 		KapitanimController.setSkin(eSkinType.skin0);
 		SetLayerRecursively(_player, 8);
 		
-		_unlocked = MyStore.Instance.FindProductCharacter(eCharacterType.character5).Quantity > 0;
+		_unlocked = MyStore.Instance.FindProductCharacter(eCharacterType.character5).stock > 0;
 		Init();
 	}
 	
@@ -138,7 +137,7 @@ public class GuiFacebookCharacter : MonoBehaviour {
 		}
 		else if (Configuration.Instance.LastGui == eScene.characterunlocked)
 		{
-			Game.Instance.changeGui("GuiCharacterSelection");
+			Game.Instance.changeGui("GuiCharacterSelection2");
 		}
 		else if (Configuration.Instance.LastGui == eScene.facebook)
 		{

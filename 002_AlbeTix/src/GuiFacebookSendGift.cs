@@ -1,6 +1,5 @@
 using UnityEngine;
 using Facebook.MiniJSON;
-using Facebook.Graph;
 
 public class GuiFacebookSendGift : MonoBehaviour {
 	

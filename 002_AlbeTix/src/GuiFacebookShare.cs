@@ -1,6 +1,5 @@
 using UnityEngine;
 using Facebook.MiniJSON;
-using Facebook.Graph;
 
 public class GuiFacebookShare : MonoBehaviour {
 	
@@ -114,7 +113,7 @@ public class GuiFacebookShare : MonoBehaviour {
 		Configuration.Instance.LastGui = eScene.none;
 		if (lastGui == eScene.characterunlocked)
 		{
-			Game.Instance.changeGui("GuiCharacterSelection");
+			Game.Instance.changeGui("GuiCharacterSelection2");
 		}
 		else if (lastGui == eScene.showscore)
 		{
@@ -198,7 +197,7 @@ public class GuiFacebookShare : MonoBehaviour {
 	private bool unlockFacebookCharacter()
 	{
 		ProductCharacter product = MyStore.Instance.FindProductCharacter( eCharacterType.character5 );
-		if (product.Quantity == 0)
+		if (product.stock == 0)
 		{
 			MyStore.Instance.GiveFacebookCharacter();
 			return true;
@@ -208,7 +207,7 @@ public class GuiFacebookShare : MonoBehaviour {
 	
 	private void SetFontToTexts()
 	{
-		if(IxviRo.GetInstance().GetApplicationLanguaje() == "ru")
+		if(IxviRo.GetInstance().GetApplicationLanguage() == "ru")
 		{
 			_TextLine1.font = Game.Instance.getPrefabsList().RussianFont;
 			_TextLine2.font = Game.Instance.getPrefabsList().RussianFont;

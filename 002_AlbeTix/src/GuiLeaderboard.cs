@@ -30,7 +30,7 @@ public class GuiLeaderboard : MonoBehaviour {
     void Start () {
         bannerPositionPivot.localPosition = new Vector3(0f, CheckPositionGui.GetYOffset() * 0.4f, 0f);
         m_loading.SetActive(true);        
-        PlayGamesPlatform.Instance.LoadScores("LEADERBOARD_ID_PLACEHOLDER", LeaderboardStart.PlayerCentered, 10, LeaderboardCollection.Public, LeaderboardTimeSpan.AllTime, LoadScore);
+        PlayGamesPlatform.Instance.LoadScores("YOUR_LEADERBOARD_ID", LeaderboardStart.PlayerCentered, 10, LeaderboardCollection.Public, LeaderboardTimeSpan.AllTime, LoadScore);
     }
 
     void Update () {

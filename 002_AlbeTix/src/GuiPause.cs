@@ -43,40 +43,40 @@ public class GuiPause : MonoBehaviour {
 	{
 		if (!Configuration.Instance.TestVersion)
 			text_pause.text = IxviRo.GetInstance().GetLanguageValue("pause_text");
-		if(IxviRo.GetInstance().GetApplicationLanguaje() == "es")
+		if(IxviRo.GetInstance().GetApplicationLanguage() == "es")
 		{	
-			if(MyStore.Instance.FindProduct ("keys").Quantity > 0)
-				text_ruby.text = MyStore.Instance.FindProduct ("keys").Quantity.ToString("#,#").Replace(",", ".");
+			if(MyStore.Instance.FindProduct ("keys").stock > 0)
+				text_ruby.text = MyStore.Instance.FindProduct ("keys").stock.ToString("#,#").Replace(",", ".");
 			else
-				text_ruby.text = MyStore.Instance.FindProduct ("keys").Quantity.ToString();				
+				text_ruby.text = MyStore.Instance.FindProduct ("keys").stock.ToString();				
 		}
-		else if(IxviRo.GetInstance().GetApplicationLanguaje() == "en")
+		else if(IxviRo.GetInstance().GetApplicationLanguage() == "en")
 		{
-			if(MyStore.Instance.FindProduct ("keys").Quantity > 0)
-				text_ruby.text = MyStore.Instance.FindProduct ("keys").Quantity.ToString("#,#");
+			if(MyStore.Instance.FindProduct ("keys").stock > 0)
+				text_ruby.text = MyStore.Instance.FindProduct ("keys").stock.ToString("#,#");
 			else
-				text_ruby.text = MyStore.Instance.FindProduct ("keys").Quantity.ToString();
+				text_ruby.text = MyStore.Instance.FindProduct ("keys").stock.ToString();
 		}
-		else if(IxviRo.GetInstance().GetApplicationLanguaje() == "ru")
+		else if(IxviRo.GetInstance().GetApplicationLanguage() == "ru")
 		{
-			if(MyStore.Instance.FindProduct ("keys").Quantity > 0)
-				text_ruby.text = MyStore.Instance.FindProduct ("keys").Quantity.ToString("#,#").Replace(",", ".");
+			if(MyStore.Instance.FindProduct ("keys").stock > 0)
+				text_ruby.text = MyStore.Instance.FindProduct ("keys").stock.ToString("#,#").Replace(",", ".");
 			else
-				text_ruby.text = MyStore.Instance.FindProduct ("keys").Quantity.ToString();
+				text_ruby.text = MyStore.Instance.FindProduct ("keys").stock.ToString();
 		}
-		else if(IxviRo.GetInstance().GetApplicationLanguaje() == "pt")
+		else if(IxviRo.GetInstance().GetApplicationLanguage() == "pt")
 		{
-			if(MyStore.Instance.FindProduct ("keys").Quantity > 0)
-				text_ruby.text = MyStore.Instance.FindProduct ("keys").Quantity.ToString("#,#").Replace(",", ".");
+			if(MyStore.Instance.FindProduct ("keys").stock > 0)
+				text_ruby.text = MyStore.Instance.FindProduct ("keys").stock.ToString("#,#").Replace(",", ".");
 			else
-				text_ruby.text = MyStore.Instance.FindProduct ("keys").Quantity.ToString();
+				text_ruby.text = MyStore.Instance.FindProduct ("keys").stock.ToString();
 		}
 		else
 		{
-			if(MyStore.Instance.FindProduct ("keys").Quantity > 0)
-				text_ruby.text = MyStore.Instance.FindProduct ("keys").Quantity.ToString("#,#");
+			if(MyStore.Instance.FindProduct ("keys").stock > 0)
+				text_ruby.text = MyStore.Instance.FindProduct ("keys").stock.ToString("#,#");
 			else
-				text_ruby.text = MyStore.Instance.FindProduct ("keys").Quantity.ToString();	
+				text_ruby.text = MyStore.Instance.FindProduct ("keys").stock.ToString();	
 		}
 	}
 	
@@ -154,7 +154,7 @@ public class GuiPause : MonoBehaviour {
 	
 	private void SetFontToTexts()
 	{
-		if(IxviRo.GetInstance().GetApplicationLanguaje() == "ru")
+		if(IxviRo.GetInstance().GetApplicationLanguage() == "ru")
 		{
 			text_ruby.font = Game.Instance.getPrefabsList().RussianFont;
 			text_pause.font = Game.Instance.getPrefabsList().RussianFont;

@@ -39,7 +39,7 @@ public class GuiSurpriseBox : MonoBehaviour
     {
 
 
-        if (Game.Instance.lastBonus == TypeBonusStage.CHINA)
+        if (Game.Instance.lastBonus == eTypeBonusStage.bonusChina)
         {
             chinaDown.SetActive(true);
             chinaDown.transform.parent = cofreDown;

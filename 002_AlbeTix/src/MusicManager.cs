@@ -87,7 +87,7 @@ public class MusicManager : MonoBehaviour
 
 	public void playBonusStageMusic(eTypeBonusStage bonusType)
 	{
-		int indexBonus = (bonusType == eTypeBonusStage.china? chinaBonusMusicIndex:downtownBonusMusicIndex);
+		int indexBonus = (bonusType == eTypeBonusStage.bonusChina? chinaBonusMusicIndex:downtownBonusMusicIndex);
         
 		if(PlayerPrefs.GetInt("tutoBonusC") == 0)
 			StartCoroutine(fadeOutMusicRealTime(IngameMusic[indexBonus]));

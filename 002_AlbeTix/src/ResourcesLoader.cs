@@ -4,7 +4,6 @@ using System;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using AlbeTix;
-using AlbeTix.Analytics;
 
 public class ResourcesLoader : MonoBehaviour, IBXListener
 {

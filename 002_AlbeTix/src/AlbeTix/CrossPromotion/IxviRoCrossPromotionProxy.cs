@@ -7,6 +7,8 @@ using UnityEngine;
 
 namespace AlbeTix.CrossPromotion
 {
+    using IxviRo = global::IxviRo;
+
     public class IxviRoCrossPromotionProxy : MonoBehaviour, ICrossPromotionProxy
     {
         [SerializeField]
@@ -53,8 +55,10 @@ namespace AlbeTix.CrossPromotion
             ////////////////// From Main Promotion Server ////////////////////////////////////
             string crossPromotionString = m_CrossPromotionString;
 
+#if UNITY_ANDROID
             AndroidJavaClass jc = new AndroidJavaClass("com.bridadex.IxviRo");
             crossPromotionString = jc.CallStatic<string>("GetCrossPromotionAds");
+#endif
 
             List<CrossPromotionAd> crossPromotionAdList = new List<CrossPromotionAd>();
 			if (m_CrossPromotionManager.adType != AdType.Interstitial) {

@@ -201,7 +201,7 @@ namespace AlbeTix.Facebook
 		{
 			FB.API (query.ToString (), HttpMethod.GET, delegate(FBResult result){
 				var values = (Dictionary<string,object>)Json.Deserialize (result.Text);
-				var profile = Deserialize (values);
+				var profile = values != null ? Deserialize (values) : this;
 				if (callback != null) {
 					callback (profile);
 				}

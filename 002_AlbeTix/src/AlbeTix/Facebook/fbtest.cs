@@ -1,5 +1,4 @@
 using UnityEngine;
-using Parse;
 using System;
 using System.Collections.Generic;
 using AlbeTix.Facebook;

@@ -1,0 +1,9 @@
+namespace AlbeTix.CrossPromotion
+{
+    public enum AdType
+    {
+        Banner,
+        Bubble,
+        Interstitial
+    }
+}

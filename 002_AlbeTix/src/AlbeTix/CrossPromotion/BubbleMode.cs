@@ -1,0 +1,9 @@
+namespace AlbeTix.CrossPromotion
+{
+    public enum BubbleMode
+    {
+        small,
+        big,
+        empty
+    }
+}

@@ -1,0 +1,9 @@
+namespace AlbeTix.Facebook
+{
+	public enum Gender
+	{
+		Unknown,
+		Male,
+		Female
+	}
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+using UnityEngine.UI;
+using AlbeTix.CrossPromotion;
+
+/// <summary>
+/// Menu principal: monedas y mejor puntuacion; sus botones llaman a Game (setInitGame, setStore...).
+/// </summary>
+public class GuiMainMenu : MonoBehaviour
+{
+	[SerializeField]
+	private Text _textCoins;
+	[SerializeField]
+	private Text _textBestScore;
+
+	void Start()
+	{
+		SetTexts();
+		initAdBubbles();
+	}
+
+	public void SetTexts()
+	{
+		_textCoins.text = points((int)MyStore.Instance.FindCoin().stock);
+		_textBestScore.text = points(Configuration.Instance.getBestScore());
+	}
+
+	// Muestra la promocion cruzada del menu.
+	public void initAdBubbles()
+	{
+		if (CrossPromotionManager.Instance != null)
+		{
+			CrossPromotionManager.Instance.InstantiateAd();
+		}
+	}
+
+	private static string points(int value)
+	{
+		return value > 0 ? Configuration.GetPointLanguage(value) : "0";
+	}
+}

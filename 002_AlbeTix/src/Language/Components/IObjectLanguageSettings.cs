@@ -1,0 +1,10 @@
+namespace Language.Components
+{
+    /// <summary>
+    /// An object that changes with the language
+    /// </summary>
+    public interface IObjectLanguageSettings
+    {
+        void SetObject(SystemLanguage language);
+    }
+}

@@ -1,0 +1,8 @@
+namespace MeldaNex
+{
+	public interface IExperimentSerializer
+	{
+		string Serialize();
+		void Deserialize(string data);
+	}
+}

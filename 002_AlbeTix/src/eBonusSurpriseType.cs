@@ -1,0 +1,8 @@
+public enum eBonusSurpriseType
+{
+	coinPack1,
+	coinPack2,
+	coinPack3,
+	board,
+	character
+}

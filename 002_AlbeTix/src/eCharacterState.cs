@@ -1,0 +1,12 @@
+public enum eCharacterState
+{
+	Idle,
+	InitGame,
+	Running,
+	Jumping,
+	Crouching,
+	PogoJumping,
+	JetPackJumping,
+	Lose,
+	Reward
+}

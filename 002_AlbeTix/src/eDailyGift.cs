@@ -1,0 +1,9 @@
+public enum eDailyGift
+{
+	coin,
+	consumableBoard,
+	surprise,
+	board,
+	character,
+	skin
+}

@@ -1,0 +1,11 @@
+public enum eGameState
+{
+	wait,
+	play,
+	tutorial,
+	pause,
+	lose,
+	showcontinuar,
+	showreward,
+	showgameover
+}

@@ -1,0 +1,5 @@
+public enum eGui
+{
+	GuiIAPStore,
+	GuiFramePurchasedStarterPack
+}

@@ -1,0 +1,6 @@
+public enum eMissionReward
+{
+	coins,
+	boards,
+	multiplier
+}

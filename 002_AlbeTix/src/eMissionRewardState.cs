@@ -1,0 +1,6 @@
+public enum eMissionRewardState
+{
+	inProgress,
+	completed,
+	rewarded
+}

@@ -1,0 +1,6 @@
+public enum eMissionState
+{
+	locked,
+	active,
+	completed
+}

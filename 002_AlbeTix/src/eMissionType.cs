@@ -1,0 +1,11 @@
+public enum eMissionType
+{
+	score,
+	coins,
+	magnet,
+	shoes,
+	pogo,
+	multiplier,
+	surpriseBox,
+	sideBusCollision
+}

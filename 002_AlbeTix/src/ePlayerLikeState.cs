@@ -1,0 +1,5 @@
+public enum ePlayerLikeState
+{
+	none,
+	rated
+}

@@ -1,0 +1,12 @@
+public enum ePowerUpType
+{
+	coin,
+	shoes,
+	pogo,
+	sidePogo,
+	jetpack,
+	magnet,
+	scoremultiplier,
+	surprisebox,
+	board
+}

@@ -1,0 +1,10 @@
+public enum eScene
+{
+	none,
+	store,
+	pause,
+	gameover,
+	showscore,
+	facebook,
+	characterunlocked
+}

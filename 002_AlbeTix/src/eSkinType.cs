@@ -1,0 +1,6 @@
+public enum eSkinType
+{
+	skin0,
+	skin1,
+	skin2
+}

@@ -1,0 +1,7 @@
+public enum eTutorialBonusState
+{
+	jump,
+	turnLeft,
+	turnRight,
+	finish
+}

@@ -1,0 +1,10 @@
+public enum eTutorialState
+{
+	jump,
+	crouch,
+	turnleft,
+	turnright,
+	dobletap,
+	ready,
+	finish
+}

@@ -1,0 +1,5 @@
+public enum eTypeBonusStage
+{
+	bonusChina = 0,
+	bonusDowntown = 1
+}

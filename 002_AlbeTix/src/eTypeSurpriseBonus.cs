@@ -1,0 +1,8 @@
+public enum eTypeSurpriseBonus
+{
+	bonusSurpriseBox,
+	bonusSurpriseBoxDowntown,
+	bonusBoard,
+	pogoBonusChina,
+	entranceBonusDowntown
+}
