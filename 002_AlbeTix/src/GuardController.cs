@@ -43,7 +43,9 @@ public class GuardController : MonoBehaviour
 		}
 		_nearTimer = _nearTimer > dt ? _nearTimer - dt : 0f;
 		_distance = Mathf.Lerp(_distance, _nearTimer > 0f ? game.getGuardMinDistance() : game.getGuardMaxDistance(), _followDamping * dt);
-		transform.position = new Vector3(Mathf.Lerp(transform.position.x, player.x, _followDamping * 2f * dt), transform.position.y, player.z - _distance);
+		// corre por el mismo suelo que el jugador
+		Vector3 side = Vector3.Lerp(transform.position, player, _followDamping * 2f * dt);
+		transform.position = new Vector3(side.x, game.getPlayerController().getIsGrounded() ? side.y : transform.position.y, player.z - _distance);
 	}
 
 	public void setPlay()

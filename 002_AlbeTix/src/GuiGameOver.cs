@@ -19,6 +19,17 @@ public class GuiGameOver : MonoBehaviour
 	void Start()
 	{
 		SetTexts();
+		showIconPoll();
+	}
+
+	// La votacion de iconos, si hay un experimento disponible: al cerrarse llama a onAdLoseClosed.
+	private void showIconPoll()
+	{
+		IconPollManager iconPollManager = FindObjectOfType<IconPollManager>();
+		if (iconPollManager != null && iconPollManager.ExperimentsAvailable())
+		{
+			Game.Instance.addGui("GUIIconVotation").GetComponent<GUIVotation>().SetExperiment(iconPollManager.GetExperimentRandom());
+		}
 	}
 
 	public void SetTexts()

@@ -123,8 +123,7 @@ public class PlayerController : MonoBehaviour
 			updateTimers(dt);
 			readControls();
 			pos.x = approach(pos.x, _lane * LaneWidth, _laneChangeSpeed * dt);
-			if (!IsMovinBack)
-				pos.z += getForwardVelocity() * dt;
+			pos.z += getForwardVelocity() * dt;
 		}
 		else
 		{
@@ -186,6 +185,7 @@ public class PlayerController : MonoBehaviour
 		if (!fromPause)
 		{
 			_lose = false;
+			Atrapado = false;
 			_verticalSpeed = 0f;
 			_lane = Mathf.RoundToInt(Mathf.Clamp(transform.position.x / LaneWidth, -1f, 1f));
 			_lastLane = _lane;
@@ -195,8 +195,6 @@ public class PlayerController : MonoBehaviour
 
 	public void setPlayContinue()
 	{
-		_lose = false;
-		Atrapado = false;
 		_inHoleFall = false;
 		_jetPackTimer = 0f;
 		_pogoTimer = 0f;

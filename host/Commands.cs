@@ -1,0 +1,93 @@
+// The player's commands: frames, swipe, tap, key, press OBJECT METHOD [ARG], state.
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Commands
+{
+	static readonly Vector2 Centre = new Vector2(540f, 960f);
+
+	public static string Run(string line)
+	{
+		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		switch (w[0])
+		{
+			case "frames": Engine.Frames(int.Parse(w[1])); return "";
+			case "swipe": Swipe(w[1]); return "";
+			case "tap": Tap(new Vector2(float.Parse(w[1]), float.Parse(w[2]))); return "";
+			case "key": Input.PressKey(Enum.Parse<KeyCode>(w[1], true)); Engine.Frame(); return "";
+			case "press": return Press(w[1], w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
+			case "state": return State();
+			default: throw new ArgumentException("unknown command " + w[0]);
+		}
+	}
+
+	static void Swipe(string direction)
+	{
+		Vector2 d = direction == "left" ? Vector3.left : direction == "right" ? Vector3.right
+			: direction == "up" ? Vector3.up : direction == "down" ? Vector3.down : throw new ArgumentException(direction);
+		Input.SetTouches(new Touch { position = Centre, phase = TouchPhase.Began });
+		Engine.Frame();
+		Input.SetTouches(new Touch { position = Centre + d * 300f, phase = TouchPhase.Ended, deltaPosition = d * 300f });
+		Engine.Frame();
+	}
+
+	static void Tap(Vector2 at)
+	{
+		Input.SetTouches(new Touch { position = at, phase = TouchPhase.Began });
+		Input.SetMouse(at, true);
+		Engine.Frame();
+		Input.SetTouches(new Touch { position = at, phase = TouchPhase.Ended });
+		Input.SetMouse(at, false);
+		Engine.Frame();
+	}
+
+	// A UI button press: calls the handler its onClick would call on that object.
+	public static string Press(string objectName, string method, string arg)
+	{
+		GameObject go = GameObject.Find(objectName);
+		if (go == null)
+			throw new ArgumentException("no active object " + objectName);
+		foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c.gameObject == go))
+		{
+			MethodInfo m = mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.Where(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1))
+				.FirstOrDefault();
+			if (m == null)
+				continue;
+			object[] args = arg == null ? new object[0] : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
+			object result = m.Invoke(mb, args);
+			return result is UnityEngine.Object o && o != null ? "= " + o.name + "\n" : "";
+		}
+		throw new ArgumentException("no method " + method + " on " + objectName);
+	}
+
+	static object Convert(string arg, Type type)
+	{
+		if (type.IsEnum)
+			return Enum.Parse(type, arg, true);
+		return System.Convert.ChangeType(arg, type, System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	public static string State()
+	{
+		var s = new StringBuilder();
+		s.AppendLine("scene: " + SceneManager.GetActiveScene().name);
+		s.AppendLine("gui: " + string.Join(", ", GameObject.FindGameObjectsWithTag("Gui").Select(g => g.name)));
+		Game game = Game.Instance;
+		if (game != null)
+		{
+			s.AppendLine("state: " + game.GameState + "  score: " + game.getScore() + "  coins: " + game.getCoinsCount());
+			GameObject player = GameObject.FindWithTag("Player");
+			if (player != null)
+				s.AppendLine("player: " + player.transform.position);
+		}
+		if (MyStore.Instance != null)
+			s.AppendLine("store coins: " + MyStore.Instance.FindCoin().stock);
+		s.AppendLine("best score: " + Configuration.Instance.getBestScore());
+		return s.ToString();
+	}
+}
