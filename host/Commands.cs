@@ -86,7 +86,7 @@ public static class Commands
 				s.AppendLine("player: " + player.transform.position);
 		}
 		if (MyStore.Instance != null)
-			s.AppendLine("store coins: " + MyStore.Instance.FindCoin().stock);
+			s.AppendLine("store coins: " + MyStore.Instance.FindCoin().stock + "  boards: " + MyStore.Instance.getProductCount("boards") + "  revives: " + MyStore.Instance.getProductCount("revives"));
 		s.AppendLine("best score: " + Configuration.Instance.getBestScore());
 		return s.ToString();
 	}

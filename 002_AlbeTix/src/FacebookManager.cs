@@ -157,7 +157,7 @@ public class FacebookManager : MonoBehaviour {
             feedPost.picture.source = "http://belsavex.com/gamesfiles/busrush/facebook/highscorech" + ((int)pCharacter).ToString("D2") + "sk" + ((int)pSkin).ToString("D2") + ".jpg";
             feedPost.link = IxviRo.GetInstance().GetStringProperty("fb_share_link", "https://apps.facebook.com/busrush/?fb_source=feed"); ;
 			feedPost.description = string.Format(IxviRo.GetInstance().GetLanguageValue("facebook_share_score_string"),pScore);
-            feedPost.caption = "Bus Rush";
+            feedPost.caption = "Bush Rush";
             feedPost.Publish((f, postId, success) =>
             {
                 if(success){Configuration.Instance.NoShareInGameOver = true;}
@@ -184,7 +184,7 @@ public class FacebookManager : MonoBehaviour {
             feedPost.picture.source = "http://belsavex.com/gamesfiles/busrush/facebook/ch" + ((int)pCharacter).ToString("D2") + "sk" + ((int)pSkin).ToString("D2") + ".jpg";
             feedPost.link = IxviRo.GetInstance().GetStringProperty("fb_share_link", "https://apps.facebook.com/busrush/?fb_source=feed"); ;
 			feedPost.description = IxviRo.GetInstance().GetLanguageValue("facebook_share_character_string");
-            feedPost.caption = "Bus Rush";
+            feedPost.caption = "Bush Rush";
             feedPost.Publish((f, postId, success) =>
             {
                 if (shared != null)
@@ -282,7 +282,7 @@ public class FacebookManager : MonoBehaviour {
             feedPost.picture.source = "http://belsavex.com/gamesfiles/busrush/facebook/highscorech" + ((int)pCharacter).ToString("D2") + "sk" + ((int)pSkin).ToString("D2") + ".jpg";
             feedPost.link = IxviRo.GetInstance().GetStringProperty("fb_share_link", "https://apps.facebook.com/busrush/?fb_source=feed"); ;
 			feedPost.description = string.Format(IxviRo.GetInstance().GetLanguageValue("facebook_share_string"),pScore);
-            feedPost.caption = "Bus Rush";
+            feedPost.caption = "Bush Rush";
             feedPost.Publish((f, postId, success) =>
             {
                 if (shared != null)

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Fin de partida: puntuacion, monedas de la partida, mejor puntuacion y monedas totales.
-/// Sus botones llaman a Game (setRestart, setMainMenu).
 /// </summary>
 public class GuiGameOver : MonoBehaviour
 {

@@ -143,7 +143,7 @@ public class PlayerController : MonoBehaviour
 
 	void OnTriggerEnter(Collider other)
 	{
-		if (!_running)
+		if (!_running || IsMovinBack)
 			return;
 		if (other.tag == "Obstacle" || other.tag == "Bus")
 		{

@@ -146,6 +146,7 @@ namespace UnityEngine
 
         static Object Blank(Type ft, string name, GameObject owner)
         {
+            if (typeof(Component).IsAssignableFrom(ft) && ft != typeof(Transform) && owner.GetComponent(ft) is Component own) return own; // a part of the same object
             if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
             {
                 var child = new GameObject(name);

@@ -35,9 +35,10 @@ public static class Play
 	{
 		foreach (Type t in typeof(Game).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!f.IsInitOnly && !f.IsLiteral && (f.FieldType == t || f.FieldType == typeof(bool) && f.DeclaringType.Name == "Configuration"))
-					f.SetValue(null, f.FieldType == typeof(bool) ? (object)false : null);
+				if (!f.IsInitOnly && !f.IsLiteral && (f.FieldType == t || t == typeof(Language.LanguageSettings) || f.FieldType == typeof(bool) && f.DeclaringType.Name == "Configuration"))
+					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 		cControls.Reset();
+		UnityEngine.Random.InitState(1);
 		Log.Clear();
 		Engine.Log = line => Log.Add(line);
 	}

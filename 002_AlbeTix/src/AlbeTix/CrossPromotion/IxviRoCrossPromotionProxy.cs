@@ -94,7 +94,7 @@ namespace AlbeTix.CrossPromotion
             /////////////// From Remote config interstitial Ads //////////// 
             crossPromotionAdList.Clear();
             string crossPromotionInstertitialString = m_CrossPromotionInstertitialString;
-            crossPromotionInstertitialString = GetStringProperty("crosspromotion_insterstitial_list", crossPromotionInstertitialString);
+            crossPromotionInstertitialString = GetStringProperty("crosspromotion_insterstitial_list", string.Empty);
             if (crossPromotionInstertitialString != string.Empty)
             {
                 if (m_Debug)

@@ -1,0 +1,174 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class StoreTests
+{
+	static MyStore Store { get { return MyStore.Instance; } }
+
+	static float Coins { get { return Store.FindCoin().stock; } }
+
+	// A returning player with these coins, in the consumables store.
+	static void InConsumableStore(float coins)
+	{
+		Play.Start();
+		Store.Give(Store.FindCoin(), coins);
+		Play.Do("press Game setConsumableStore");
+		Play.Frames(2);
+	}
+
+	static void Run()
+	{
+		Play.Do("press Game setInitGame");
+		Play.Until(() => Game.Instance.GameState == eGameState.play);
+	}
+
+	[Fact]
+	public void UpgradeBoughtWithCoinsIsSavedAndLengthensTheNextRunsTimer()
+	{
+		InConsumableStore(1500);
+		Play.Do("press GuiConsumableStore(Clone) BuyPowerUpUpgrade " + (int)ePowerUpType.magnet);
+		Assert.Equal(1000, Coins);
+		Assert.Equal(1, Store.FindProductPowerUpUpgrade(ePowerUpType.magnet).stock);
+		Assert.Equal("1", PlayerPrefs.GetString("prdupgrademagnetStock"));
+		Play.Do("press GuiConsumableStore(Clone) MainMenu");
+		Run();
+		Assert.True(Game.Instance.UpgradedMaxMagnetTimer > Game.Instance.UpgradedMaxShoesTimer);
+	}
+
+	// The price of the next level, the top level that is not sold, and too few coins opening GuiNoCoins.
+	[Theory]
+	[InlineData(0, 500, 1, 0, false)]
+	[InlineData(3, 4000, 4, 0, false)]
+	[InlineData(3, 3999, 3, 3999, true)]
+	[InlineData(5, 100000, 5, 100000, false)]
+	public void UpgradePriceByLevel(int level, int coins, int levelAfter, int coinsAfter, bool noCoins)
+	{
+		InConsumableStore(coins);
+		Store.FindProductPowerUpUpgrade(ePowerUpType.shoes).stock = level;
+		Play.Do("press GuiConsumableStore(Clone) BuyPowerUpUpgrade " + (int)ePowerUpType.shoes);
+		Assert.Equal(levelAfter, Store.FindProductPowerUpUpgrade(ePowerUpType.shoes).stock);
+		Assert.Equal(coinsAfter, Coins);
+		Assert.Equal(noCoins, Play.Open("GuiNoCoins"));
+	}
+
+	[Fact]
+	public void BoardsBoughtWithCoinsAreUsedByADoubleTapInARun()
+	{
+		InConsumableStore(300);
+		Play.Do("press GuiConsumableStore(Clone) BuyBoards");
+		Assert.Equal(0, Coins);
+		Assert.Equal(1, Store.getProductCount("boards"));
+		Play.Do("press GuiConsumableStore(Clone) MainMenu");
+		Run();
+		Play.Do("tap 540 960");
+		Play.Do("tap 540 960");
+		Play.Frames(2);
+		Assert.Equal(0, Store.getProductCount("boards"));
+		Assert.True(Game.Instance.getBoardTimer() > 0f);
+	}
+
+	// The player is caught: GuiContinue opens.
+	static void Caught(int revives)
+	{
+		Play.Start();
+		Store.Give(Store.FindRevives(), revives);
+		Run();
+		Game.Instance.GameState = eGameState.lose;
+		Play.Until(() => Play.Open("GuiContinue"));
+	}
+
+	[Fact]
+	public void ReviveInStockIsUsedAndTheRunGoesOn()
+	{
+		Caught(1);
+		Play.Do("press GuiContinue(Clone) ReviveOnClick");
+		Assert.Equal(0, Store.getProductCount("revives"));
+		Play.Until(() => Game.Instance.GameState == eGameState.play);
+		Assert.Equal(2, Game.Instance.RunCount);
+	}
+
+	[Fact]
+	public void WithoutRevivesTheRevivePackGoesToBillingAndIsNotPaid()
+	{
+		Caught(0);
+		Play.Do("press GuiContinue(Clone) ReviveOnClick");
+		Assert.Contains("UnityPurchasing: revivepack not paid", Play.Log);
+		Assert.Equal(0, Store.getProductCount("revives"));
+		Assert.True(Play.Open("GuiContinue"));
+		Assert.Equal(eGameState.wait, Game.Instance.GameState);
+	}
+
+	[Fact]
+	public void RewardedVideoOnGuiContinueContinuesTheRun()
+	{
+		Caught(0);
+		Play.Do("press GuiContinue(Clone) ContinueAd");
+		Assert.Contains("Analytics: event Rewarded Revive", Play.Log);
+		Assert.Equal(1, Game.Instance.timesRevivedWithAd);
+		Play.Until(() => Game.Instance.GameState == eGameState.play);
+	}
+
+	// Each real-money purchase answers not paid: nothing is granted, no purchase popup; prices stay unknown.
+	[Theory]
+	[InlineData("GuiIAPStore", "BuyCoinPack1", "coinspack1")]
+	[InlineData("GuiIAPStore", "BuyRevivePack", "revivepack")]
+	[InlineData("GuiIAPStore", "BuyStarterPack2", "starterpack2")]
+	[InlineData("GuiIAPStore", "RemoveAds", "removeads")]
+	[InlineData("GuiPushStarterPack", "ButtonBuyStarterPAckOnClick", "starterpack1")]
+	public void RealMoneyPurchaseIsNotPaidAndGrantsNothing(string screen, string button, string product)
+	{
+		Play.Start();
+		Play.Do("press Game changeGui " + screen);
+		Play.Frames(2);
+		Play.Do("press " + screen + "(Clone) " + button);
+		Assert.Contains("UnityPurchasing: " + product + " not paid", Play.Log);
+		Assert.Equal(0, Coins);
+		Assert.Equal(0, Store.FindProduct(product).stock);
+		Assert.Equal(0, Store.getProductCount("revives"));
+		Assert.False(Store.IsRemoveAdsUnlocked());
+		Assert.Null(GameObject.Find("frmPurchase"));
+		Assert.False(Play.Open("GuiFramePurchasedStarterPack"));
+		Assert.True(Play.Open(screen));
+		if (screen == "GuiIAPStore")
+			Assert.Equal("--", GameObject.Find(product).transform.Find("_priceLabel").GetComponent<UnityEngine.UI.Text>().text);
+	}
+
+	[Theory]
+	[InlineData("GuiConsumableStore", "event Rewarded DoubleReward")]
+	[InlineData("GuiIAPStore", "event Rewarded Coins")]
+	public void FreeCoinsVideoGrantsTheRewardOnce(string screen, string analytics)
+	{
+		Play.Start();
+		Play.Do("press Game changeGui " + screen);
+		Play.Frames(2);
+		Play.Do("press " + screen + "(Clone) FreeCoinsVideo");
+		Play.Frames(5);
+		Assert.Equal(ServerParameters.Instance.FreeCoinsAdReward, Coins);
+		Assert.True(Play.Open("GuiFreeCoins"));
+		Assert.Contains("Analytics: " + analytics, Play.Log);
+		Assert.Contains("Analytics: screen GuiFreeCoins", Play.Log);
+	}
+
+	[Fact]
+	public void StoreSurvivesARestartAndTheResetEmptiesIt()
+	{
+		string data = Path.Combine(Path.GetTempPath(), "AlbeTix.Tests", System.Guid.NewGuid().ToString("N"));
+		Play.Start(dataPath: data);
+		Store.Give(Store.FindCoin(), 2000);
+		Play.Do("press Game setConsumableStore");
+		Play.Frames(1);
+		Play.Do("press GuiConsumableStore(Clone) BuyBoards");
+		Play.Do("press GuiConsumableStore(Clone) BuyPowerUpUpgrade " + (int)ePowerUpType.jetpack);
+		Play.Frames(1);
+		Play.Start(false, data);
+		Assert.Equal(1200, Coins);
+		Assert.Equal(1, Store.getProductCount("boards"));
+		Assert.Equal(1, Store.FindProductPowerUpUpgrade(ePowerUpType.jetpack).stock);
+		Configuration.Instance.NoUsarResetGame();
+		Assert.Equal(0, Coins);
+		Assert.Equal(0, Store.getProductCount("boards"));
+		Assert.Equal(0, Store.FindProductPowerUpUpgrade(ePowerUpType.jetpack).stock);
+		Assert.Equal("0", PlayerPrefs.GetString("prdupgradejetpackStock"));
+	}
+}
