@@ -35,8 +35,9 @@ public class GuiFacebookCharacter : MonoBehaviour {
 		}
 		transform.position = new Vector3(_camera.transform.position.x, _camera.transform.position.y, _camera.transform.position.z + 10);
 		
-		_player = (GameObject)Instantiate(Game.Instance.getPrefabsList().getPlayer(eCharacterType.character5), 
-								transform.position - Vector3.up - (Vector3.forward * 3), Quaternion.Euler(8.0f, 186.0f, 0.0f));
+		_player = Game.Instance.getPrefabsList().getPlayer(eCharacterType.character5);
+		_player.transform.position = transform.position - Vector3.up - (Vector3.forward * 3);
+		_player.transform.rotation = Quaternion.Euler(8.0f, 186.0f, 0.0f);
 		_player.transform.parent = transform;
 		_player.transform.localScale = new Vector3(3.43f, 3.43f, 3.43f);
 		PlayerController KapitanimController = _player.GetComponent<PlayerController>();

@@ -66,7 +66,9 @@ namespace UnityEngine
 
     public class RuntimeAnimatorController : Object
     {
-        protected internal RuntimeAnimatorController() { }
+        public RuntimeAnimatorController() { }
+        // The clips' animation events by state (time, function), as the host's assets hold them: Animator.Play calls them on the object's scripts.
+        public readonly Dictionary<string, (float time, string function)[]> events = new Dictionary<string, (float time, string function)[]>();
     }
 
     public class AnimatorOverrideController : RuntimeAnimatorController
@@ -92,6 +94,8 @@ namespace UnityEngine
         public AnimationClipPair[] clips => pairs.ConvertAll(p => new AnimationClipPair { originalClip = p.originalClip, overrideClip = p.overrideClip }).ToArray();
     }
 
+    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+
     public struct AnimatorStateInfo
     {
         readonly string state;
@@ -107,7 +111,23 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
-        public void Play(string stateName) => state = stateName;
+        public void Play(string stateName)
+        {
+            state = stateName;
+            if (runtimeAnimatorController != null && runtimeAnimatorController.events.TryGetValue(stateName, out var clip))
+                foreach (var e in clip)
+                    foreach (var mb in GetComponentsInChildren<MonoBehaviour>(true))
+                        if (mb.gameObject == gameObject && mb.GetType().GetMethod(e.function, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) is var m && m != null)
+                            mb.StartCoroutine(Event(mb, m, e.time));
+        }
+
+        System.Collections.IEnumerator Event(MonoBehaviour mb, System.Reflection.MethodInfo m, float time)
+        {
+            yield return updateMode == AnimatorUpdateMode.UnscaledTime ? new WaitForSecondsRealtime(time) : (object)new WaitForSeconds(time);
+            m.Invoke(mb, null);
+        }
+
+        public AnimatorUpdateMode updateMode { get; set; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state);
         public void SetBool(string name, bool value) => parameters[name] = value;
         public void SetInteger(string name, int value) => parameters[name] = value;

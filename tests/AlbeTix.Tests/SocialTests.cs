@@ -1,0 +1,221 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using AlbeTix.Facebook;
+using GooglePlayGames;
+using Language.Components;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class SocialTests
+{
+	static Game Game { get { return Game.Instance; } }
+
+	// A fresh process also starts the Facebook and Google Play SDKs without a session or posted data.
+	static void Start()
+	{
+		Clear(typeof(FB), null);
+		Clear(typeof(GoogleGameEvents), null);
+		Clear(typeof(PlayGamesPlatform), PlayGamesPlatform.Instance);
+		GoogleServiceManager.instance.Events.Clear();
+		Play.Start();
+		PlayGamesPlatform.Instance.Authenticate(null);
+	}
+
+	static void Clear(System.Type type, object target)
+	{
+		foreach (FieldInfo f in type.GetFields((target == null ? BindingFlags.Static : BindingFlags.Instance) | BindingFlags.Public | BindingFlags.NonPublic))
+			if (f.GetValue(target) is IDictionary d) d.Clear();
+			else if (!f.IsInitOnly) f.SetValue(target, f.FieldType.IsValueType ? System.Activator.CreateInstance(f.FieldType) : null);
+	}
+
+	static GameObject Screen(string name) { return GameObject.Find(name + "(Clone)"); }
+
+	static string[] Texts<T>(string screen, System.Func<T, string> text) where T : Component
+	{
+		return Screen(screen).GetComponentsInChildren<T>().Where(c => c.gameObject.activeInHierarchy).Select(text).ToArray();
+	}
+
+	static void OpenFacebook()
+	{
+		Play.Do("press Game changeGui GuiFacebook");
+		Play.Frames(2);
+	}
+
+	// A friend's gift as the library sends it: an app request to the player carrying the gift's data.
+	static void GiftFromFriend(string objectId, int stock)
+	{
+		new Gift().SendWithPreviewDialog(objectId, stock, "gift", "gift", new[] { FB.UserId }, null);
+	}
+
+	static void InviteFromFriend()
+	{
+		new Invite().SendWithPreviewDialog("invite", "invite", new[] { FB.UserId }, new Invite().FillSendingData(new Dictionary<string, object>()), null);
+	}
+
+	[Fact]
+	public void LoggingInPostsTheBestScoreKeepsTheGiftsAndClearsTheInvites()
+	{
+		Start();
+		Configuration.Instance.reportScore(1234);
+		OpenFacebook();
+		Assert.True(Game.FacebookManager.IsLoggedIn);
+		Score read = null;
+		new Score().ReadUserScore(FB.UserId, FB.AppId, s => read = s);
+		Assert.Equal(1234, read.score);
+		GiftFromFriend("YOUR_KEYS_OG_OBJECT_ID", 5);
+		InviteFromFriend();
+		Play.Start(); // the next session on another device: the SDK restores the login at its start
+		Assert.Equal(1234, Configuration.Instance.getBestScore());
+		Assert.Equal(1, Game.FacebookManager.getGiftQuantity());
+		Request[] left = null;
+		new Request().ReadAll(FB.UserId, FB.AccessToken, r => left = r);
+		Assert.Empty(left);
+	}
+
+	[Fact]
+	public void TheFriendsRankingShowsThePlayersOwnBestScore()
+	{
+		Start();
+		Configuration.Instance.reportScore(4321);
+		OpenFacebook();
+		FBRankingItem row = Screen("GuiFacebook").GetComponentsInChildren<FBRankingItem>().Single(r => r.gameObject.activeSelf);
+		Assert.Equal(FB.UserId, row.UserID);
+		Assert.Contains("4321", Texts<TextMesh>("GuiFacebook", t => t.text));
+		Assert.Contains("1", Texts<TextMesh>("GuiFacebook", t => t.text));
+	}
+
+	[Theory]
+	[InlineData("YOUR_COINS_OG_OBJECT_ID", 2000, "coins")]
+	[InlineData("YOUR_BOARDS_OG_OBJECT_ID", 5, "boards")]
+	[InlineData("YOUR_KEYS_OG_OBJECT_ID", 5, "keys")]
+	public void AReceivedGiftIsCountedAndAcceptedOnceThroughTheStore(string objectId, int stock, string product)
+	{
+		Start();
+		OpenFacebook();
+		GiftFromFriend(objectId, stock);
+		Play.Do("press Game ReceiveGiftList");
+		OpenFacebook();
+		Assert.Equal("1", Screen("GuiFacebook").GetComponentInChildren<GiftNotifications>().transform.Find("quantity").GetComponent<TextMesh>().text);
+		Play.Do("tap 540 960");
+		Play.Frames(2);
+		Play.Do("tap 540 960");
+		Assert.Equal(stock, product == "coins" ? MyStore.Instance.FindCoin().stock : MyStore.Instance.FindProduct(product).stock);
+		Assert.Equal(0, Game.FacebookManager.getGiftQuantity());
+		Assert.DoesNotContain(Screen("GuiFacebook").GetComponentsInChildren<FBGiftItem>(), g => g.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void OnlyTheGiftRequestsToThePlayerAreKeptEachUnderItsOwnId()
+	{
+		Start();
+		OpenFacebook();
+		GiftFromFriend("YOUR_COINS_OG_OBJECT_ID", 2000);
+		InviteFromFriend();
+		new Gift().SendWithPreviewDialog("YOUR_KEYS_OG_OBJECT_ID", 5, "gift", "gift", new[] { "friend" }, null);
+		GiftFromFriend("YOUR_BOARDS_OG_OBJECT_ID", 5);
+		Play.Do("press Game ReceiveGiftList");
+		List<object> gifts = Configuration.Instance.getGiftData();
+		Assert.Equal(new[] { "0:YOUR_COINS_OG_OBJECT_ID:2000", "1:YOUR_BOARDS_OG_OBJECT_ID:5" },
+			gifts.Cast<Dictionary<string, object>>().Select(g => g["id"] + ":" + g["obj"] + ":" + g["stk"]));
+		Assert.Equal(FB.UserId, ((Dictionary<string, object>)gifts[0])["user"]);
+	}
+
+	[Fact]
+	public void FailedCallsAnswerTheirCallbacksWithFailure()
+	{
+		Start();
+		var answers = new List<bool>();
+		Game.FacebookManager.PublishScore(10, eCharacterType.character1, eSkinType.skin0, s => answers.Add(s));
+		Game.FacebookManager.InviteFriends(s => answers.Add(s));
+		Score[] scores = null;
+		new Score().ReadFriendScoreList(FB.AppId, s => scores = s);
+		Assert.Equal(new[] { false, false }, answers);
+		Assert.Empty(scores);
+		Game.FacebookManager.Login(null);
+		bool? read = null;
+		new Request().ReadSingle("missing", (r, success) => read = success);
+		Assert.False(read);
+	}
+
+	[Theory]
+	[InlineData("SendGifts", "facebook_sendgift_failed1")]
+	[InlineData("Invite", "facebook_invite_failed1")]
+	public void SendingAGiftOrAnInviteWithNoFriendToPickShowsTheFailure(string button, string text)
+	{
+		Start();
+		OpenFacebook();
+		Play.Do("press GuiFacebook(Clone) " + button);
+		if (button == "SendGifts")
+			Play.Do("press GuiFacebookSendGift(Clone) Yes");
+		Play.Frames(2);
+		GuiFacebookSharedSuccess message = Screen("GuiFacebookSharedSuccess").GetComponent<GuiFacebookSharedSuccess>();
+		Assert.True(message.Failed);
+		Assert.Contains(IxviRo.GetInstance().GetLanguageValue(text), Texts<TextMesh>("GuiFacebookSharedSuccess", t => t.text));
+	}
+
+	[Fact]
+	public void SharingTheScoreUnlocksTheFacebookCharacterAndShowsSuccess()
+	{
+		Start();
+		Configuration.Instance.LastGui = eScene.showscore;
+		Play.Do("press Game addGui GuiFacebookShare");
+		Play.Frames(1);
+		Play.Do("press GuiFacebookShare(Clone) Yes");
+		Play.Frames(2);
+		Assert.True(Play.Open("GuiFacebookCharacter"));
+		Assert.False(Screen("GuiFacebookSharedSuccess").GetComponent<GuiFacebookSharedSuccess>().Failed);
+		Assert.Equal(1, MyStore.Instance.FindProductCharacter(eCharacterType.character5).stock);
+		Assert.Single(GameObject.FindGameObjectsWithTag("Player"), p => p.name.StartsWith("Player5"));
+	}
+
+	[Fact]
+	public void ConnectingOnTheFacebookCharacterScreenGivesTheCharacter()
+	{
+		Start();
+		Play.Do("press Game changeGui GuiFacebookCharacter");
+		Play.Frames(1);
+		Play.Do("press GuiFacebookCharacter(Clone) ConnectFacebook");
+		Assert.Equal(1, MyStore.Instance.FindProductCharacter(eCharacterType.character5).stock);
+		Assert.True(Screen("GuiFacebookCharacter").transform.Find("frmCharacterUnlocked").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ARunsScoreAndAchievementsReachGooglePlayAndItsScreensListThem()
+	{
+		Start();
+		Configuration.Instance.reportScore(100000);
+		Play.Do("press Game setInitGame");
+		Play.Until(() => Game.GameState == eGameState.play);
+		Play.Until(() => Play.Open("GuiGameOver"));
+		int score = Mathf.RoundToInt(Mathf.Floor(Game.getScore()));
+		Play.Do("press Game changeGui GuiLeaderboard");
+		Play.Frames(1);
+		Assert.Contains(score.ToString(), Texts<Text>("GuiLeaderboard", t => t.text));
+		Assert.Contains("1", Texts<Text>("GuiLeaderboard", t => t.text));
+		Play.Do("press Game changeGui GuiAchievements");
+		Play.Frames(1);
+		string[] points = Texts<Text>("GuiAchievements", t => t.text).Where(t => t.Contains("/")).ToArray();
+		Assert.Equal(5, points.Length);
+		int steps = PlayGamesPlatform.Instance.GetAchievement("YOUR_ACHIEVEMENT_ID_1").CurrentSteps;
+		Assert.Equal(Mathf.FloorToInt(Play.Player.position.z * 0.1f), steps);
+		Assert.Contains(points, p => p.StartsWith(steps * 10 + "/"));
+	}
+
+	[Fact]
+	public void CoinsTakenWithAMagnetAndTheDistanceThresholdCountGoogleEvents()
+	{
+		Start();
+		Play.Do("press Game setInitGame");
+		Play.Until(() => Game.GameState == eGameState.play);
+		Game.setCollectableCollided(ePowerUpType.magnet, Play.Player.position, null);
+		Play.Do("swipe left");
+		Play.Until(() => Game.getCoinsCount() > 1);
+		Assert.Equal((uint)Game.getCoinsCount(), GoogleServiceManager.instance.Events["YOUR_EVENT_ID_COLLECT_COIN_MAGNET"]);
+		foreach (float metres in new[] { 14999f, 15000f, 15100f })
+			GoogleGameEvents.AddDistance(metres);
+		Assert.Equal(1u, GoogleServiceManager.instance.Events["YOUR_EVENT_ID_TOTAL_DISTANCE"]);
+	}
+}
