@@ -4,7 +4,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Fin de partida: puntuacion, monedas de la partida, mejor puntuacion y monedas totales.
 /// </summary>
-public class GuiGameOver : MonoBehaviour
+public class GuiGameOver : MonoBehaviour, IBXListener
 {
 	[SerializeField]
 	private Text _textScore;
@@ -14,6 +14,9 @@ public class GuiGameOver : MonoBehaviour
 	private Text _textBestScore;
 	[SerializeField]
 	private Text _textTotalCoins;
+	[SerializeField]
+	private GuiDoubleCoins _doubleCoins;
+	private bool _coinsDoubled;
 
 	void Start()
 	{
@@ -48,6 +51,36 @@ public class GuiGameOver : MonoBehaviour
 			Game.Instance.addGui("GuiRate");
 		}
 	}
+
+	// Boton de monedas dobles: tras ver el video las monedas de la partida se doblan, una vez, y GuiDoubleCoins las cuenta.
+	public void DoubleCoinsVideo()
+	{
+		if (!_coinsDoubled && IxviRo.GetInstance().IsRewardedAdAvailableToShow())
+		{
+			IxviRo.GetInstance().AddListener(this);
+			IxviRo.GetInstance().ShowRewardedAd("Double coins");
+		}
+	}
+
+	public void onAdRewardedClosed(bool shouldGiveReward)
+	{
+		IxviRo.GetInstance().RemoveListener(this);
+		if (!shouldGiveReward || _coinsDoubled)
+		{
+			return;
+		}
+		_coinsDoubled = true;
+		_doubleCoins.gameObject.SetActive(true);
+		MyStore.Instance.FindCoin().stock += Game.Instance.getCoinsCount() * (Game.Instance.getRewardMultiplerCoins - 1);
+		MyStore.Instance.Save();
+		Game.Instance.DoubleCoins();
+		_doubleCoins.startCount();
+	}
+
+	public void onAdLoadClosed() {}
+	public void onAdWinClosed() {}
+	public void onAdExitClosed() {}
+	public void onConsentResult(bool hasChanged, bool actualValue, bool restartApp) {}
 
 	private static string points(int value)
 	{

@@ -14,9 +14,17 @@ public static class Play
 {
 	public static readonly List<string> Log = new List<string>();
 
-	// The host's start, up to the main menu. A returning player has finished the tutorial.
-	public static void Start(bool tutorialFinished = true, string dataPath = null)
+	// The host's start, up to the main menu. A returning player has finished the tutorial. A new device has no
+	// Facebook or Google Play session, nor anything posted to them.
+	public static void Start(bool tutorialFinished = true, string dataPath = null, bool newDevice = true)
 	{
+		if (newDevice)
+		{
+			Clear(typeof(FB), null);
+			Clear(typeof(GoogleGameEvents), null);
+			Clear(typeof(GooglePlayGames.PlayGamesPlatform), GooglePlayGames.PlayGamesPlatform.Instance);
+			GoogleServiceManager.instance.Events.Clear();
+		}
 		NewProcess();
 		dataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "AlbeTix.Tests", Guid.NewGuid().ToString("N"));
 		if (tutorialFinished)
@@ -41,6 +49,13 @@ public static class Play
 		UnityEngine.Random.InitState(1);
 		Log.Clear();
 		Engine.Log = line => Log.Add(line);
+	}
+
+	static void Clear(Type type, object target)
+	{
+		foreach (FieldInfo f in type.GetFields((target == null ? BindingFlags.Static : BindingFlags.Instance) | BindingFlags.Public | BindingFlags.NonPublic))
+			if (f.GetValue(target) is System.Collections.IDictionary d) d.Clear();
+			else if (!f.IsInitOnly) f.SetValue(target, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 	}
 
 	public static void Frames(int n)

@@ -13,22 +13,10 @@ public class SocialTests
 {
 	static Game Game { get { return Game.Instance; } }
 
-	// A fresh process also starts the Facebook and Google Play SDKs without a session or posted data.
 	static void Start()
 	{
-		Clear(typeof(FB), null);
-		Clear(typeof(GoogleGameEvents), null);
-		Clear(typeof(PlayGamesPlatform), PlayGamesPlatform.Instance);
-		GoogleServiceManager.instance.Events.Clear();
 		Play.Start();
 		PlayGamesPlatform.Instance.Authenticate(null);
-	}
-
-	static void Clear(System.Type type, object target)
-	{
-		foreach (FieldInfo f in type.GetFields((target == null ? BindingFlags.Static : BindingFlags.Instance) | BindingFlags.Public | BindingFlags.NonPublic))
-			if (f.GetValue(target) is IDictionary d) d.Clear();
-			else if (!f.IsInitOnly) f.SetValue(target, f.FieldType.IsValueType ? System.Activator.CreateInstance(f.FieldType) : null);
 	}
 
 	static GameObject Screen(string name) { return GameObject.Find(name + "(Clone)"); }
@@ -67,7 +55,7 @@ public class SocialTests
 		Assert.Equal(1234, read.score);
 		GiftFromFriend("YOUR_KEYS_OG_OBJECT_ID", 5);
 		InviteFromFriend();
-		Play.Start(); // the next session on another device: the SDK restores the login at its start
+		Play.Start(newDevice: false); // the next session: the SDK restores the login at its start
 		Assert.Equal(1234, Configuration.Instance.getBestScore());
 		Assert.Equal(1, Game.FacebookManager.getGiftQuantity());
 		Request[] left = null;

@@ -100,6 +100,25 @@ public class StoreTests
 	}
 
 	[Fact]
+	public void DoubleCoinsVideoOnTheGameOverScreenGivesTheRunsCoinsAgainOnce()
+	{
+		Play.Start();
+		Configuration.Instance.reportScore(100000);
+		Run();
+		for (int i = 0; i < 3; i++)
+			Game.Instance.setCollectableCollided(ePowerUpType.coin, Play.Player.position, null);
+		Game.Instance.GameState = eGameState.lose;
+		Play.Until(() => Play.Open("GuiGameOver"));
+		Assert.Equal(3, Coins);
+		Play.Do("press GuiGameOver(Clone) DoubleCoinsVideo");
+		Play.Do("press GuiGameOver(Clone) DoubleCoinsVideo");
+		Assert.Equal(6, Coins);
+		Assert.Equal(6, Game.Instance.getCoinsCount());
+		Play.Frames(120);
+		Assert.Equal("6", GameObject.Find("DoubleCoins").GetComponentInChildren<UnityEngine.UI.Text>().text);
+	}
+
+	[Fact]
 	public void RewardedVideoOnGuiContinueContinuesTheRun()
 	{
 		Caught(0);
