@@ -92,17 +92,26 @@ public class PromotionLanguageTests
 	}
 
 	[Fact]
-	public void LanguageSwitchChangesTheOpenScreensTexts()
+	public void LanguageSwitchChangesTheOpenScreensTextsFontsAndTheNextScreensSprite()
 	{
 		Play.Start();
 		Play.Do("press Game changeGui GuiSettings");
 		Play.Frames(1);
 		TextMesh sound = GameObject.Find("GuiSettings(Clone)/text_sound").GetComponent<TextMesh>();
 		Assert.Equal("Sound", sound.text);
+		Assert.Equal("m_fontNormal", sound.font.name); // the label's LanguageText's own fonts and materials
 		Play.Do("press GuiSettings(Clone) ChangeLanguage");
+		Play.Frames(1);
 		Assert.Equal("ru", IxviRo.GetInstance().GetApplicationLanguage());
 		Assert.Equal(Language.SystemLanguage.Russian, Language.LanguageSettings.currentLanguage);
 		Assert.Equal("Звук", sound.text);
+		Assert.Equal("m_fontRussian", sound.font.name);
+		Assert.StartsWith("m_materialRussian", sound.GetComponent<MeshRenderer>().sharedMaterial.name);
+		// ChangeSpriteForLanguage and GuiPause's fonts apply when a screen starts: the pause screen Back opens.
+		Play.Do("press GuiSettings(Clone) Back");
+		Play.Frames(1);
+		Assert.Equal("pause_Russian", GameObject.Find("GuiPause(Clone)/Title").GetComponent<UnityEngine.UI.Image>().sprite.name);
+		Assert.Same(Game.Instance.getPrefabsList().RussianFont, GameObject.Find("GuiPause(Clone)/text_pause").GetComponent<TextMesh>().font);
 	}
 
 	// Downloads fail here: the manager keeps the default type (no interstitial is ready); a bubble shows the ad without
