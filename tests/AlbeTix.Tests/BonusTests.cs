@@ -16,6 +16,17 @@ public class BonusTests
 		Play.Until(() => Play.Open("guiStartBonusStage"), 1500);
 	}
 
+	// A run that jumps the city's two barriers on the middle lane into the tunnel, where its surprise box lies and, past 3 runs, the Downtown entrance.
+	static void RunToTheTunnel()
+	{
+		Play.Do("press Game setInitGame");
+		foreach (float z in new[] { 193f, 313f })
+		{
+			Play.Until(() => Play.Player.position.z > z, 1500);
+			Play.Do("swipe up");
+		}
+	}
+
 	static float Store()
 	{
 		return MyStore.Instance.FindCoin().stock + MyStore.Instance.FindProduct("boards").stock * 1e6f;
@@ -84,10 +95,10 @@ public class BonusTests
 		else
 		{
 			Play.Start();
+			for (int i = 0; i < 4; i++)
+				Configuration.Instance.addGameRun();
 			PlayerPrefs.SetInt("tutoBonusC", 1);
-			Play.Do("press Game setInitGame");
-			Play.Frames(60);
-			UnityEngine.Object.Instantiate(Game.Instance.getPrefabsList().getSurpriceBonus(eTypeSurpriseBonus.entranceBonusDowntown), Play.Player.position + Vector3.forward * 5, Quaternion.identity);
+			RunToTheTunnel();
 			Play.Until(() => Play.Open("guiStartBonusStage"), 600);
 		}
 		Assert.Equal(stage, Game.Instance.lastBonus);
@@ -106,9 +117,8 @@ public class BonusTests
 	public void TheSurpriseBoxOfARunOpensGuiRewardsThatGivesItsPrizeOnce()
 	{
 		Play.Start();
-		Play.Do("press Game setInitGame");
-		Play.Frames(60);
-		Game.Instance.setCollectableCollided(ePowerUpType.surprisebox, Play.Player.position, null);
+		RunToTheTunnel();
+		Play.Until(() => Game.Instance.SurpriseCollected, 300);
 		Play.Until(() => Play.Open("GuiRewards"), 3000);
 		SurpriseController shown = GameObject.Find("GuiRewards(Clone)").GetComponentsInChildren<SurpriseController>().Single();
 		Assert.Equal(Game.Instance.SurpriseType, shown.SurpriseType);
