@@ -43,17 +43,6 @@ public class RunTests
 	}
 
 	[Fact]
-	public void StartOpensTheMainMenuWithPlayerGuardAndCageWaiting()
-	{
-		Play.Start();
-		Assert.True(Play.Open("GuiMainMenu"));
-		Assert.Equal(eGameState.wait, Game.GameState);
-		Assert.Equal(Vector3.zero, Play.Player.position);
-		Assert.NotNull(GameObject.Find("Gorila(Clone)"));
-		Assert.NotNull(GameObject.Find("Jaula(Clone)"));
-	}
-
-	[Fact]
 	public void ARunMovesForwardSpawnsStreetsChangesLaneJumpsRollsAndCollects()
 	{
 		StartRun();

@@ -23,7 +23,8 @@ public class StartTests
 		Assert.NotNull(main.Find("SoundManager"));
 		Play.Until(() => Play.Open("GuiMainMenu"));
 		Assert.Equal(eGameState.wait, Game.Instance.GameState);
-		Assert.NotNull(GameObject.FindWithTag("Player"));
+		Assert.Equal(Vector3.zero, GameObject.FindWithTag("Player").transform.position);
 		Assert.NotNull(GameObject.Find("Gorila(Clone)"));
+		Assert.NotNull(GameObject.Find("Jaula(Clone)"));
 	}
 }

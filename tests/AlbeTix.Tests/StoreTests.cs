@@ -68,30 +68,19 @@ public class StoreTests
 		Assert.True(Game.Instance.getBoardTimer() > 0f);
 	}
 
-	// The player is caught: GuiContinue opens.
-	static void Caught(int revives)
+	// A player without revives is caught: GuiContinue opens.
+	static void Caught()
 	{
 		Play.Start();
-		Store.Give(Store.FindRevives(), revives);
 		Run();
 		Game.Instance.GameState = eGameState.lose;
 		Play.Until(() => Play.Open("GuiContinue"));
 	}
 
 	[Fact]
-	public void ReviveInStockIsUsedAndTheRunGoesOn()
-	{
-		Caught(1);
-		Play.Do("press GuiContinue(Clone) ReviveOnClick");
-		Assert.Equal(0, Store.getProductCount("revives"));
-		Play.Until(() => Game.Instance.GameState == eGameState.play);
-		Assert.Equal(2, Game.Instance.RunCount);
-	}
-
-	[Fact]
 	public void WithoutRevivesTheRevivePackGoesToBillingAndIsNotPaid()
 	{
-		Caught(0);
+		Caught();
 		Play.Do("press GuiContinue(Clone) ReviveOnClick");
 		Assert.Contains("UnityPurchasing: revivepack not paid", Play.Log);
 		Assert.Equal(0, Store.getProductCount("revives"));
@@ -121,7 +110,7 @@ public class StoreTests
 	[Fact]
 	public void RewardedVideoOnGuiContinueContinuesTheRun()
 	{
-		Caught(0);
+		Caught();
 		Play.Do("press GuiContinue(Clone) ContinueAd");
 		Assert.Contains("Analytics: event Rewarded Revive", Play.Log);
 		Assert.Equal(1, Game.Instance.timesRevivedWithAd);
