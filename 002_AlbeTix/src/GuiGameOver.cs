@@ -36,10 +36,10 @@ public class GuiGameOver : MonoBehaviour, IBXListener
 
 	public void SetTexts()
 	{
-		_textScore.text = points(Game.Instance.getScore());
-		_textCoins.text = points(Game.Instance.getCoinsCount());
-		_textBestScore.text = points(Configuration.Instance.getBestScore());
-		_textTotalCoins.text = points((int)MyStore.Instance.FindCoin().stock);
+		_textScore.text = Configuration.GetPointLanguage(Game.Instance.getScore());
+		_textCoins.text = Configuration.GetPointLanguage(Game.Instance.getCoinsCount());
+		_textBestScore.text = Configuration.GetPointLanguage(Configuration.Instance.getBestScore());
+		_textTotalCoins.text = Configuration.GetPointLanguage((int)MyStore.Instance.FindCoin().stock);
 	}
 
 	// Tras el anuncio (o la votacion) de fin de partida: pide valorar el juego cuando toca.
@@ -81,9 +81,4 @@ public class GuiGameOver : MonoBehaviour, IBXListener
 	public void onAdWinClosed() {}
 	public void onAdExitClosed() {}
 	public void onConsentResult(bool hasChanged, bool actualValue, bool restartApp) {}
-
-	private static string points(int value)
-	{
-		return value > 0 ? Configuration.GetPointLanguage(value) : "0";
-	}
 }

@@ -20,8 +20,8 @@ public class GuiMainMenu : MonoBehaviour
 
 	public void SetTexts()
 	{
-		_textCoins.text = points((int)MyStore.Instance.FindCoin().stock);
-		_textBestScore.text = points(Configuration.Instance.getBestScore());
+		_textCoins.text = Configuration.GetPointLanguage((int)MyStore.Instance.FindCoin().stock);
+		_textBestScore.text = Configuration.GetPointLanguage(Configuration.Instance.getBestScore());
 	}
 
 	// Muestra la promocion cruzada del menu.
@@ -31,10 +31,5 @@ public class GuiMainMenu : MonoBehaviour
 		{
 			CrossPromotionManager.Instance.InstantiateAd();
 		}
-	}
-
-	private static string points(int value)
-	{
-		return value > 0 ? Configuration.GetPointLanguage(value) : "0";
 	}
 }
