@@ -52,6 +52,17 @@ public class GuiGameOver : MonoBehaviour, IBXListener
 		}
 	}
 
+	// Botones de fin de partida: otra partida, o el menu principal con la partida reiniciada.
+	public void Restart()
+	{
+		Game.Instance.setRestart();
+	}
+
+	public void MainMenu()
+	{
+		Game.Instance.LoadSceneIngame();
+	}
+
 	// Boton de monedas dobles: tras ver el video las monedas de la partida se doblan, una vez, y GuiDoubleCoins las cuenta.
 	public void DoubleCoinsVideo()
 	{

@@ -124,8 +124,8 @@ public class GuiPause : MonoBehaviour {
 	private void Resume()
 	{
 		IxviRo.GetInstance().EnterGame();
-		Time.timeScale = 1;
-        Game.Instance.changeGui("GuiHud");
+		Time.timeScale = 0.15f;
+        Game.Instance.changeGui("GuiCountDown");
 	}
 	
 	private void MainMenu()

@@ -99,6 +99,6 @@ public class GuiSettings : MonoBehaviour {
 
 	private void Back()
 	{
-		Game.Instance.changeGui("GuiPause");
+		Game.Instance.changeGui("GuiMissions");
 	}
 }

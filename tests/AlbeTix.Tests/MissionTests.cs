@@ -96,13 +96,17 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void PausingSavesTheRunsMissionProgress()
+	public void PausingSavesTheRunsMissionProgressAndItsMainMenuStartsAfresh()
 	{
 		string path = Returning();
 		RunThroughCoins();
 		Play.Do("key Escape");
 		Play.Frames(1);
 		Assert.True(Play.Open("GuiMissions"));
+		Play.Do("press GuiMissions(Clone) MainMenu");
+		Assert.True(Play.Open("GuiMainMenu"));
+		Assert.Equal(eGameState.wait, Game.Instance.GameState);
+		Assert.Equal(0, Game.Instance.getScore());
 		Play.Start(false, path);
 		Assert.Equal("5", Saved()["P0"]);
 	}

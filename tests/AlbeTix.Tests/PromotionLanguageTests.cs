@@ -110,8 +110,8 @@ public class PromotionLanguageTests
 		// ChangeSpriteForLanguage and GuiPause's fonts apply when a screen starts: the pause screen Back opens.
 		Play.Do("press GuiSettings(Clone) Back");
 		Play.Frames(1);
-		Assert.Equal("pause_Russian", GameObject.Find("GuiPause(Clone)/Title").GetComponent<UnityEngine.UI.Image>().sprite.name);
-		Assert.Same(Game.Instance.getPrefabsList().RussianFont, GameObject.Find("GuiPause(Clone)/text_pause").GetComponent<TextMesh>().font);
+		Assert.Equal("pause_Russian", GameObject.Find("GuiMissions(Clone)/Title").GetComponent<UnityEngine.UI.Image>().sprite.name);
+		Assert.Same(Game.Instance.getPrefabsList().RussianFont, GameObject.Find("GuiMissions(Clone)/text_pause").GetComponent<TextMesh>().font);
 	}
 
 	// Downloads fail here: the manager keeps the default type (no interstitial is ready); a bubble shows the ad without

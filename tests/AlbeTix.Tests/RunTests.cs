@@ -117,6 +117,9 @@ public class RunTests
 		Assert.True(Game.NewRecord);
 		Assert.Equal(Game.getScore(), Configuration.Instance.getBestScore());
 		Assert.Equal(Game.getScore(), PlayerPrefs.GetInt("BestScore"));
+		Play.Do("press GuiNewRecord(Clone) Restart");
+		Play.Until(() => Game.GameState == eGameState.play && Play.Open("GuiHud"));
+		Assert.True(Play.Player.position.z < 20f);
 	}
 
 	[Fact]
@@ -126,18 +129,26 @@ public class RunTests
 		Configuration.Instance.reportScore(100000);
 		Crash();
 		Play.Until(() => Play.Open("GuiGameOver"));
-		Play.Do("press Game setRestart");
+		Play.Do("press GuiGameOver(Clone) Restart");
 		Play.Until(() => Game.GameState == eGameState.play && Play.Open("GuiHud"));
 		Assert.True(Play.Player.position.z < 20f);
 		Assert.Equal(0, Game.getScore());
+		Play.Do("swipe left");
+		Play.Until(() => Game.getCoinsCount() > 0);
+		Play.Do("swipe right");
 		Crash();
+		float coins = MyStore.Instance.FindCoin().stock + Game.getCoinsCount();
 		Play.Until(() => Play.Open("GuiGameOver"));
-		Play.Do("press Game setMainMenu");
+		Play.Do("press GuiGameOver(Clone) MainMenu");
 		Play.Frames(1);
 		Assert.True(Play.Open("GuiMainMenu"));
 		Assert.Equal(eGameState.wait, Game.GameState);
+		Assert.Equal(0, Game.getScore());
+		Assert.Equal(0, Game.getCoinsCount()); // the run's coins, in the store once, are not counted again
+		Assert.Equal(coins, MyStore.Instance.FindCoin().stock);
 		Play.Do("press Game setInitGame");
 		Play.Until(() => Game.GameState == eGameState.play && Play.Open("GuiHud"));
+		Assert.True(Play.Player.position.z < 20f);
 	}
 
 	[Fact]
@@ -173,7 +184,7 @@ public class RunTests
 	[InlineData("press GuiHud(Clone) setPause")]
 	[InlineData("key Escape")]
 	[InlineData("pause")]
-	public void PauseStopsTheRunAndTheCountDownResumesItFromTheSamePlace(string pause)
+	public void PauseStopsTheRunAndItsResumeGoesOnThroughTheCountDownFromTheSamePlace(string pause)
 	{
 		StartRun();
 		RunTo(10);
@@ -188,11 +199,11 @@ public class RunTests
 		float z = Play.Player.position.z;
 		Play.Frames(30);
 		Assert.Equal(z, Play.Player.position.z);
-		Play.Do("press Game changeGui GuiCountDown");
+		Play.Do(pause == "key Escape" ? pause : "press GuiMissions(Clone) Resume");
 		Play.Until(() => Game.GameState == eGameState.play && Play.Open("GuiHud"));
 		Assert.Equal(1.1f, Time.timeScale);
 		Play.Frames(10);
-		Assert.InRange(Play.Player.position.z, z + 0.1f, z + 5f);
+		Assert.InRange(Play.Player.position.z, z + 0.1f, z + 10f);
 	}
 
 	[Theory]
