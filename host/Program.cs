@@ -28,6 +28,7 @@ public static class Program
 				Console.WriteLine("! " + e.GetBaseException().Message);
 			}
 		}
+		Engine.Quit(); // the input ended: the app goes away
 		return 0;
 	}
 }

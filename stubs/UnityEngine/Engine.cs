@@ -92,6 +92,14 @@ namespace UnityEngine
                 if (!mb.destroyed && mb.awoken && mb.go.activeInHierarchy) Send(mb, message, arg);
         }
 
+        // What Unity does when the app goes away: the pause and quit messages to the scripts, then PlayerPrefs saved.
+        public static void Quit()
+        {
+            Broadcast("OnApplicationPause", true);
+            Broadcast("OnApplicationQuit", null);
+            PlayerPrefs.Save();
+        }
+
         public static void Build(Action build)
         {
             int mark = pending.Count;
@@ -324,7 +332,11 @@ namespace UnityEngine
             return null;
         }
 
-        internal static void LogException(Exception e) => Log($"{e.GetType().Name}: {e.Message}\n{e.StackTrace}");
+        internal static void LogException(Exception e)
+        {
+            if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException; // the script's own exception, as Unity logs it
+            Log($"{e.GetType().Name}: {e.Message}\n{e.StackTrace}");
+        }
 
         internal static bool Send(MonoBehaviour mb, string name, object value)
         {

@@ -95,16 +95,18 @@ public class MissionTests
 		Assert.Equal(bytes, MissionManager.Instance.getByteSave());
 	}
 
+	// Quitting the app during a run pauses it, which saves the missions: one paid in that run is not paid again.
 	[Fact]
-	public void PausingSavesTheRunsMissionProgress()
+	public void QuittingDuringARunSavesItsMissionsSoAPaidOneIsNotPaidAgain()
 	{
-		string path = Returning();
+		string path = Returning("missionS_0=1", "missionP_0=45");
 		RunThroughCoins();
-		Play.Do("key Escape");
-		Play.Frames(1);
-		Assert.True(Play.Open("GuiMissions"));
+		Assert.Equal(100f, Coins);
+		Engine.Quit();
 		Play.Start(false, path);
-		Assert.Equal("5", Saved()["P0"]);
+		Assert.Equal("2", Saved()["S0"]);
+		RunThroughCoins();
+		Assert.Equal(100f, Coins);
 	}
 
 	[Fact]
