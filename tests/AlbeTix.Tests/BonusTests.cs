@@ -129,6 +129,28 @@ public class BonusTests
 		Assert.False(Play.Open("GuiRewards"));
 	}
 
+	// The bonus box opened until its prize is a board: the box shows that board and accepting unlocks it.
+	[Fact]
+	public void TheBonusBoxsBoardPrizeShowsItsBoardAndUnlocksIt()
+	{
+		Play.Start();
+		float unlocked = Unlocked();
+		eBoardType? shown = null;
+		for (int i = 0; i < 50 && shown == null; i++)
+		{
+			Play.Do("press Game addGui GuiBonusSurpriseBox");
+			Play.Frames(2);
+			Play.Do("press GuiBonusSurpriseBox(Clone) Open");
+			Play.Frames(40);
+			shown = GameObject.Find("GuiBonusSurpriseBox(Clone)").GetComponentInChildren<BoardController>()?._boardType;
+			Play.Do("press GuiBonusSurpriseBox(Clone) Accept");
+			Play.Frames(10);
+		}
+		Assert.NotNull(shown);
+		Assert.Equal(unlocked + 1, Unlocked());
+		Assert.Equal(1f, MyStore.Instance.FindProductBoard(shown.Value).stock);
+	}
+
 	[Fact]
 	public void TheDailyGiftIsGivenOncePerDay()
 	{

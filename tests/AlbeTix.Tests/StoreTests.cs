@@ -142,6 +142,21 @@ public class StoreTests
 			Assert.Equal("--", GameObject.Find(product).transform.Find("_priceLabel").GetComponent<UnityEngine.UI.Text>().text);
 	}
 
+	// The stores' Boards button opens the board selection (a blank screen: no class of it is in the code).
+	[Theory]
+	[InlineData("GuiIAPStore")]
+	[InlineData("GuiConsumableStore")]
+	public void TheStoresBoardsButtonOpensTheBoardSelection(string screen)
+	{
+		Play.Start();
+		Play.Do("press Game changeGui " + screen);
+		Play.Frames(2);
+		Play.Do("press " + screen + "(Clone) GoBoards");
+		Play.Frames(2);
+		Assert.True(Play.Open("GuiBoardSelection2"));
+		Assert.False(Play.Open(screen));
+	}
+
 	[Theory]
 	[InlineData("GuiConsumableStore", "event Rewarded DoubleReward")]
 	[InlineData("GuiIAPStore", "event Rewarded Coins")]
