@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public static class Commands
 {
@@ -77,13 +78,21 @@ public static class Commands
 		var s = new StringBuilder();
 		s.AppendLine("scene: " + SceneManager.GetActiveScene().name);
 		s.AppendLine("gui: " + string.Join(", ", GameObject.FindGameObjectsWithTag("Gui").Select(g => g.name)));
+		foreach (GameObject gui in GameObject.FindGameObjectsWithTag("Gui")) // the open screens' texts, as the player reads them
+			foreach (var text in gui.GetComponentsInChildren<Text>().Select(t => (t.name, t.text)).Concat(gui.GetComponentsInChildren<TextMesh>().Select(t => (t.name, t.text))))
+				if (text.text.Trim().Length > 0)
+					s.AppendLine("  " + gui.name + " " + text.name + ": " + text.text.Replace("\n", " "));
 		Game game = Game.Instance;
 		if (game != null)
 		{
 			s.AppendLine("state: " + game.GameState + "  score: " + game.getScore() + "  coins: " + game.getCoinsCount());
 			GameObject player = GameObject.FindWithTag("Player");
 			if (player != null)
-				s.AppendLine("player: " + player.transform.position);
+			{
+				s.AppendLine("player: " + player.transform.position + "  " + game.getPlayerController().CharacterState);
+				s.AppendLine("power-ups ahead: " + string.Join(", ", game.getPowerUpsRoot().Cast<Transform>()
+					.Where(p => !p.name.StartsWith("Coin") && p.position.z > player.transform.position.z).Select(p => p.name + " " + p.position)));
+			}
 		}
 		if (MyStore.Instance != null)
 			s.AppendLine("store coins: " + MyStore.Instance.FindCoin().stock + "  boards: " + MyStore.Instance.getProductCount("boards") + "  revives: " + MyStore.Instance.getProductCount("revives"));

@@ -29,9 +29,9 @@ public class MissionTests
 		Play.Until(() => Game.Instance.getCoinsCount() >= 5);
 	}
 
-	static void RunToEnd()
+	static void RunToEnd(int max = 3000)
 	{
-		Play.Until(() => Game.Instance.GameState == eGameState.wait && Configuration.Instance.getBestScore() > 0);
+		Play.Until(() => Game.Instance.GameState == eGameState.wait && Configuration.Instance.getBestScore() > 0, max);
 	}
 
 	static Dictionary<string, string> Saved()
@@ -68,12 +68,14 @@ public class MissionTests
 	[Fact]
 	public void CompletingATierShowsItsRewardAndTheNextRunScoresWithTheHigherMultiplier()
 	{
-		Returning("missionS_0=1", "missionP_0=45", "missionS_1=2", "missionS_2=2", "missionRP_0=2");
-		RunThroughCoins();
+		Returning("missionS_0=2", "missionS_1=2", "missionS_2=1", "missionRP_0=2");
+		Play.Do("press Game setInitGame");
+		RunTests.RunJumping(970);
+		Play.Do("swipe left"); // the host's draw spawns a magnet on the second tunnel's left lane
 		Play.Until(() => Panel("_textMissionComplete") == "All missions complete!");
 		Assert.Equal("Multiplier 2", Panel("_textReward"));
 		Assert.Equal(1f, Game.Instance.getScoreMultiplier());
-		RunToEnd();
+		RunToEnd(4000);
 		Play.Do("press Game setRestart");
 		Assert.Equal(2f, Game.Instance.getScoreMultiplier());
 		Assert.Equal("1", Saved()["S3"]);

@@ -21,7 +21,7 @@ public class RunTests
 	}
 
 	// Runs to z, jumping the barriers and holes on the player's lane.
-	static void RunJumping(float z)
+	internal static void RunJumping(float z)
 	{
 		while (Play.Player.position.z < z)
 		{
@@ -228,11 +228,13 @@ public class RunTests
 	public void TheScoreMultiplierDoublesTheScoreWhileItsTimerRuns()
 	{
 		StartRun();
+		RunJumping(330);
 		Assert.Equal(1f, Game.getInGameScoreMultiplier());
 		int score = Game.getScore();
 		Play.Frames(60);
 		int single = Game.getScore() - score;
-		Game.setCollectableCollided(ePowerUpType.scoremultiplier, Play.Player.position, null);
+		Play.Do("swipe left"); // the host's draw spawns the score multiplier on the first tunnel's left lane
+		Play.Until(() => Game.getScoreMultiplierTimer() > 0f, 300);
 		Assert.Equal(2f, Game.getInGameScoreMultiplier());
 		score = Game.getScore();
 		Play.Frames(60);
