@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public static class Commands
 {
@@ -77,6 +78,11 @@ public static class Commands
 		var s = new StringBuilder();
 		s.AppendLine("scene: " + SceneManager.GetActiveScene().name);
 		s.AppendLine("gui: " + string.Join(", ", GameObject.FindGameObjectsWithTag("Gui").Select(g => g.name)));
+		// the open screens' texts, as the player reads them, and the mission-complete panel's over them
+		foreach (GameObject gui in GameObject.FindGameObjectsWithTag("Gui").Append(GameObject.Find("GuiMissionComplete(Clone)")).Where(g => g != null))
+			foreach (var text in gui.GetComponentsInChildren<Text>().Select(t => (t.name, t.text)).Concat(gui.GetComponentsInChildren<TextMesh>().Select(t => (t.name, t.text))))
+				if (text.text.Trim().Length > 0)
+					s.AppendLine("  " + gui.name + " " + text.name + ": " + text.text.Replace("\n", " "));
 		Game game = Game.Instance;
 		if (game != null)
 		{

@@ -29,9 +29,9 @@ public class MissionTests
 		Play.Until(() => Game.Instance.getCoinsCount() >= 5);
 	}
 
-	static void RunToEnd()
+	static void RunToEnd(int max = 3000)
 	{
-		Play.Until(() => Game.Instance.GameState == eGameState.wait && Configuration.Instance.getBestScore() > 0);
+		Play.Until(() => Game.Instance.GameState == eGameState.wait && Configuration.Instance.getBestScore() > 0, max);
 	}
 
 	static Dictionary<string, string> Saved()
@@ -68,12 +68,14 @@ public class MissionTests
 	[Fact]
 	public void CompletingATierShowsItsRewardAndTheNextRunScoresWithTheHigherMultiplier()
 	{
-		Returning("missionS_0=1", "missionP_0=45", "missionS_1=2", "missionS_2=2", "missionRP_0=2");
-		RunThroughCoins();
+		Returning("missionS_0=2", "missionS_1=2", "missionS_2=1", "missionRP_0=2");
+		Play.Do("press Game setInitGame");
+		RunTests.RunJumping(970);
+		Play.Do("swipe left"); // the host's draw spawns a magnet on the second tunnel's left lane
 		Play.Until(() => Panel("_textMissionComplete") == "All missions complete!");
 		Assert.Equal("Multiplier 2", Panel("_textReward"));
 		Assert.Equal(1f, Game.Instance.getScoreMultiplier());
-		RunToEnd();
+		RunToEnd(4000);
 		Play.Do("press Game setRestart");
 		Assert.Equal(2f, Game.Instance.getScoreMultiplier());
 		Assert.Equal("1", Saved()["S3"]);
@@ -95,20 +97,18 @@ public class MissionTests
 		Assert.Equal(bytes, MissionManager.Instance.getByteSave());
 	}
 
+	// Quitting the app during a run pauses it, which saves the missions: one paid in that run is not paid again.
 	[Fact]
-	public void PausingSavesTheRunsMissionProgressAndItsMainMenuStartsAfresh()
+	public void QuittingDuringARunSavesItsMissionsSoAPaidOneIsNotPaidAgain()
 	{
-		string path = Returning();
+		string path = Returning("missionS_0=1", "missionP_0=45");
 		RunThroughCoins();
-		Play.Do("key Escape");
-		Play.Frames(1);
-		Assert.True(Play.Open("GuiMissions"));
-		Play.Do("press GuiMissions(Clone) MainMenu");
-		Assert.True(Play.Open("GuiMainMenu"));
-		Assert.Equal(eGameState.wait, Game.Instance.GameState);
-		Assert.Equal(0, Game.Instance.getScore());
+		Assert.Equal(100f, Coins);
+		Engine.Quit();
 		Play.Start(false, path);
-		Assert.Equal("5", Saved()["P0"]);
+		Assert.Equal("2", Saved()["S0"]);
+		RunThroughCoins();
+		Assert.Equal(100f, Coins);
 	}
 
 	[Fact]

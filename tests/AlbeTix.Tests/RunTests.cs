@@ -21,7 +21,7 @@ public class RunTests
 	}
 
 	// Runs to z, jumping the barriers and holes on the player's lane.
-	static void RunJumping(float z)
+	internal static void RunJumping(float z)
 	{
 		while (Play.Player.position.z < z)
 		{
@@ -184,7 +184,7 @@ public class RunTests
 	[InlineData("press GuiHud(Clone) setPause")]
 	[InlineData("key Escape")]
 	[InlineData("pause")]
-	public void PauseStopsTheRunAndItsResumeGoesOnThroughTheCountDownFromTheSamePlace(string pause)
+	public void PauseStopsTheRunItsResumeGoesOnThroughTheCountDownAndItsMainMenuStartsAfresh(string pause)
 	{
 		StartRun();
 		RunTo(10);
@@ -204,6 +204,12 @@ public class RunTests
 		Assert.Equal(1.1f, Time.timeScale);
 		Play.Frames(10);
 		Assert.InRange(Play.Player.position.z, z + 0.1f, z + 10f);
+		Play.Do("press GuiHud(Clone) setPause");
+		Play.Do("press GuiMissions(Clone) MainMenu");
+		Assert.True(Play.Open("GuiMainMenu"));
+		Assert.Equal(eGameState.wait, Game.GameState);
+		Assert.Equal(0, Game.getScore());
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Theory]
@@ -239,11 +245,13 @@ public class RunTests
 	public void TheScoreMultiplierDoublesTheScoreWhileItsTimerRuns()
 	{
 		StartRun();
+		RunJumping(330);
 		Assert.Equal(1f, Game.getInGameScoreMultiplier());
 		int score = Game.getScore();
 		Play.Frames(60);
 		int single = Game.getScore() - score;
-		Game.setCollectableCollided(ePowerUpType.scoremultiplier, Play.Player.position, null);
+		Play.Do("swipe left"); // the host's draw spawns the score multiplier on the first tunnel's left lane
+		Play.Until(() => Game.getScoreMultiplierTimer() > 0f, 300);
 		Assert.Equal(2f, Game.getInGameScoreMultiplier());
 		score = Game.getScore();
 		Play.Frames(60);
