@@ -1,4 +1,5 @@
-// The player's commands: frames, swipe, tap, key, press OBJECT METHOD [ARG], state.
+// The player's commands: frames, swipe, tap, key, press OBJECT METHOD [ARG], state; and the data the stand-ins' servers
+// would hold: remote KEY VALUE.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -21,6 +22,7 @@ public static class Commands
 			case "key": Input.PressKey(Enum.Parse<KeyCode>(w[1], true)); Engine.Frame(); return "";
 			case "press": return Press(w[1], w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
 			case "state": return State();
+			case "remote": IxviRo.GetInstance().SetRemoteValue(w[1], string.Join(" ", w.Skip(2))); return "";
 			default: throw new ArgumentException("unknown command " + w[0]);
 		}
 	}

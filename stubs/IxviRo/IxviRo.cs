@@ -1,4 +1,5 @@
-// Stand-in for the IxviRo SDK (ads, consent, remote config, texts): no ad network or server here, so every ad closes at once.
+// Stand-in for the IxviRo SDK (ads, consent, remote config, texts): no ad network or server here, so every ad closes at once;
+// remote config holds the values the user gave through the host.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,6 +15,7 @@ public class IxviRo : MonoBehaviour
     private bool m_bannerShowing;
     private int m_bannerPosition;
     private bool m_feedbackSent;
+    private Dictionary<string, string> m_remoteConfig = new Dictionary<string, string>();
 
     public bool fakeCallAd;
     public event Action onFetchCompleted;
@@ -52,8 +54,9 @@ public class IxviRo : MonoBehaviour
     public bool IsOfferwallAvailable() { return false; }
     public void ShowOfferwallAd() { Debug.Log("IxviRo offerwall: no offers"); }
 
-    public int GetIntProperty(string key, int defaultValue) { return defaultValue; }
-    public string GetStringProperty(string key, string defaultValue) { return defaultValue; }
+    public void SetRemoteValue(string key, string value) { m_remoteConfig[key] = value; }
+    public int GetIntProperty(string key, int defaultValue) { return m_remoteConfig.ContainsKey(key) ? int.Parse(m_remoteConfig[key]) : defaultValue; }
+    public string GetStringProperty(string key, string defaultValue) { return m_remoteConfig.ContainsKey(key) ? m_remoteConfig[key] : defaultValue; }
 
     public string GetApplicationLanguage()
     {

@@ -94,7 +94,7 @@ namespace UnityEngine
         public static string identifier => "com.bridadex.AlbeTix";
         public static bool isPlaying => true;
         public static int targetFrameRate { get; set; } = -1;
-        public static void OpenURL(string url) => Engine.OpenedUrls.Add(url);
+        public static void OpenURL(string url) { Engine.OpenedUrls.Add(url); Debug.Log("Application.OpenURL " + url); }
         public static void Quit() => Engine.QuitCalled = true;
     }
 

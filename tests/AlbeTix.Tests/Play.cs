@@ -14,9 +14,10 @@ public static class Play
 {
 	public static readonly List<string> Log = new List<string>();
 
-	// The host's start, up to the main menu. A returning player has finished the tutorial. A new device has no
-	// Facebook or Google Play session, nor anything posted to them.
-	public static void Start(bool tutorialFinished = true, string dataPath = null, bool newDevice = true)
+	// The host's start, up to the main menu, after the user's commands that come before the first frame (the data the
+	// stand-ins' servers hold). A returning player has finished the tutorial. A new device has no Facebook or Google Play
+	// session, nor anything posted to them.
+	public static void Start(bool tutorialFinished = true, string dataPath = null, bool newDevice = true, params string[] commands)
 	{
 		if (newDevice)
 		{
@@ -27,7 +28,7 @@ public static class Play
 		}
 		NewProcess();
 		dataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "AlbeTix.Tests", Guid.NewGuid().ToString("N"));
-		if (tutorialFinished)
+		if (tutorialFinished && !File.Exists(Path.Combine(dataPath, "PlayerPrefs.txt")))
 		{
 			Directory.CreateDirectory(dataPath);
 			File.WriteAllText(Path.Combine(dataPath, "PlayerPrefs.txt"), "");
@@ -35,6 +36,8 @@ public static class Play
 		HostScenes.Start(dataPath);
 		if (tutorialFinished)
 			PlayerPrefs.SetInt("TutorialFinishedAndroid", 1);
+		foreach (string command in commands)
+			Commands.Run(command);
 		Frames(300);
 	}
 

@@ -114,6 +114,27 @@ public class PromotionLanguageTests
 		Assert.Same(Game.Instance.getPrefabsList().RussianFont, GameObject.Find("GuiPause(Clone)/text_pause").GetComponent<TextMesh>().font);
 	}
 
+	// The remote config's interstitials (an image as a local PNG file) and their size: the main menu shows one, in the
+	// size's panel, and its install button opens the ad's URL and closes it.
+	[Fact]
+	public void MainMenuShowsTheRemoteInterstitialWhoseInstallOpensItsUrl()
+	{
+		string image = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "AlbeTix.Tests", System.Guid.NewGuid().ToString("N") + ".png");
+		System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(image));
+		System.IO.File.WriteAllBytes(image, new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 8, 0, 0, 0, 4 });
+		string url = "https://play.google.com/store/apps/details?id=com.example.racer";
+		Play.Start(commands: new[] { "remote crosspromotion_insterstitial_list {\"insterstitials\":[{\"url\":\"" + url + "\",\"imageUrl\":\"file://" + image + "\"}]}",
+			"remote cross_promo_interstial_mode 2" });
+		InterstitialCPView view = Object.FindObjectOfType<InterstitialCPView>();
+		Assert.True(view.transform.Find("Big_Vertical/Horizontal/Icon").gameObject.activeInHierarchy);
+		Assert.Equal(8, view.transform.Find("Big_Vertical/Horizontal/Icon").GetComponent<UnityEngine.UI.Image>().sprite.texture.width);
+		TapOn(view, view.transform.Find("Big_Vertical/Horizontal/InstallButton"));
+		Play.Frames(1);
+		Assert.Equal(new[] { url }, Engine.OpenedUrls);
+		Assert.True(view == null);
+		Assert.NotNull(Object.FindObjectOfType<BubbleCPView>());
+	}
+
 	// Downloads fail here: the manager keeps the default type (no interstitial is ready); a bubble shows the ad without
 	// its image, a banner waits for one.
 	[Theory]
@@ -154,22 +175,36 @@ public class PromotionLanguageTests
 		}
 	}
 
-	// GuiGameOver hands IconPollManager's experiment to the poll; remote config has none here, so the test hands one on the same way.
+	// The remote config's "iconpoll" (ExperimentBatchSerializer of KVOExperimentSerializer lines): two running experiments
+	// of three icons (local PNG files, a header is all the engine reads) and one that has ended; a poll shown may come back
+	// at once, and the rating is due at the first game over. The poll opens on the game-over screen of a later session.
 	static GUIVotation OpenPoll()
 	{
-		Play.Start();
-		Play.Do("press Game changeGui GuiGameOver");
-		Play.Frames(1);
-		var experiment = new MeldaNex.Experiment { experimentId = "exp7" };
+		string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "AlbeTix.Tests", System.Guid.NewGuid().ToString("N"));
+		Play.Start(dataPath: data);
+		string polls = string.Join(",", Experiment(data, "exp1", "2024", "2099"), Experiment(data, "exp2", "2024", "2099"), Experiment(data, "ended", "2020", "2021"));
+		Play.Start(dataPath: data, commands: new[] { "remote iconpoll " + polls, "remote iconExperimentTimeInterval 0", "remote first_rate_frequency 0" });
+		return GameOver();
+	}
+
+	static string Experiment(string folder, string id, string from, string to)
+	{
+		string experiment = "{\"expid\":\"" + id + "\",\"startdate\":\"01/01/" + from + " 00:00\",\"enddate\":\"01/01/" + to + " 00:00\",\"iconsort\":\"0\"";
 		foreach (string icon in new[] { "a", "b", "c" })
 		{
-			experiment.iconUrls.Add(icon, "http://example.invalid/" + icon + ".png");
-			experiment.iconTextures.Add(icon, new Texture2D(4, 4));
+			string file = System.IO.Path.Combine(folder, id + icon + ".png");
+			System.IO.File.WriteAllBytes(file, new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 4, 0, 0, 0, 4 });
+			experiment += ",\"iconurl" + icon + "\":\"file://" + file + "\"";
 		}
-		GUIVotation poll = Game.Instance.addGui("GUIIconVotation").GetComponent<GUIVotation>();
-		poll.SetExperiment(experiment);
+		return experiment + "}";
+	}
+
+	static GUIVotation GameOver()
+	{
+		Play.Do("press Game changeGui GuiGameOver");
 		Play.Frames(2);
-		return poll;
+		GameObject poll = GameObject.Find("GUIIconVotation(Clone)");
+		return poll == null ? null : poll.GetComponent<GUIVotation>();
 	}
 
 	static string[] Sent()
@@ -178,7 +213,7 @@ public class PromotionLanguageTests
 	}
 
 	[Fact]
-	public void IconPollShowsTheIconsAndSendsTheVoteOnce()
+	public void IconPollShowsTheIconsSendsTheVoteOnceAndClosingAsksForARating()
 	{
 		GUIVotation poll = OpenPoll();
 		ButtonIconVotation[] icons = poll.GetComponentsInChildren<ButtonIconVotation>();
@@ -192,10 +227,11 @@ public class PromotionLanguageTests
 		Play.Frames(1);
 		Assert.False(Play.Open("GUIIconVotation"));
 		Assert.Single(Sent());
+		Assert.True(Play.Open("GuiRate"));
 	}
 
 	[Fact]
-	public void IconPollCancelIsSentOnceAndClosesThePoll()
+	public void IconPollCancelIsSentOnceThenTheOtherExperimentShowsButNotTheEndedOne()
 	{
 		OpenPoll();
 		Play.Do("press GUIIconVotation(Clone) BackMenu");
@@ -203,12 +239,16 @@ public class PromotionLanguageTests
 		Assert.Contains("\"vote\":\"cancel\"", Assert.Single(Sent()));
 		Assert.False(Play.Open("GUIIconVotation"));
 		Assert.True(Play.Open("GuiGameOver"));
+		GameOver();
+		Play.Do("press GUIIconVotation(Clone) BackMenu");
+		Assert.Equal(new[] { "exp1", "exp2" }, Sent().Select(l => l.Split('"')[3]).OrderBy(id => id));
+		Assert.Null(GameOver());
 	}
 
-	// A tap where the view's camera shows the bubble.
-	static void TapOn(ACPView view, BubbleController bubble)
+	// A tap where the view's camera shows the bubble or button.
+	static void TapOn(ACPView view, Component target)
 	{
-		Vector3 p = bubble.transform.position - view.camera.transform.position;
+		Vector3 p = target.transform.position - view.camera.transform.position;
 		float x = (p.x / (view.camera.orthographicSize * view.camera.aspect) + 1) / 2 * Screen.width;
 		float y = (p.y / view.camera.orthographicSize + 1) / 2 * Screen.height;
 		Play.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "tap {0} {1}", x, y));
