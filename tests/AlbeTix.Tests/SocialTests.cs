@@ -32,15 +32,15 @@ public class SocialTests
 		Play.Frames(2);
 	}
 
-	// A friend's gift as the library sends it: an app request to the player carrying the gift's data.
+	// A friend's gift: an app request to the player carrying the data of the game's gifts (Gift.FillSendingData).
 	static void GiftFromFriend(string objectId, int stock)
 	{
-		new Gift().SendWithPreviewDialog(objectId, stock, "gift", "gift", new[] { FB.UserId }, null);
+		Play.Do("request Ana {\"stk\":" + stock + ",\"obj\":\"" + objectId + "\",\"gft\":1}");
 	}
 
 	static void InviteFromFriend()
 	{
-		new Invite().SendWithPreviewDialog("invite", "invite", new[] { FB.UserId }, new Invite().FillSendingData(new Dictionary<string, object>()), null);
+		Play.Do("request Ana {\"inv\":1}");
 	}
 
 	[Fact]
@@ -64,15 +64,17 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void TheFriendsRankingShowsThePlayersOwnBestScore()
+	public void TheFriendsRankingListsThePlayerAndTheFriendsWhoPlayByScore()
 	{
 		Start();
+		Play.Do("friend Ana 9000");
+		Play.Do("friend Bob 300");
+		Play.Do("friend Carla");
 		Configuration.Instance.reportScore(4321);
 		OpenFacebook();
-		FBRankingItem row = Screen("GuiFacebook").GetComponentsInChildren<FBRankingItem>().Single(r => r.gameObject.activeSelf);
-		Assert.Equal(FB.UserId, row.UserID);
-		Assert.Contains("4321", Texts<TextMesh>("GuiFacebook", t => t.text));
-		Assert.Contains("1", Texts<TextMesh>("GuiFacebook", t => t.text));
+		FBRankingItem[] rows = Screen("GuiFacebook").GetComponentsInChildren<FBRankingItem>().Where(r => r.gameObject.activeSelf).ToArray();
+		Assert.Equal(new[] { "1 Ana 9000", "2 " + FB.UserId + " 4321", "3 Bob 300" },
+			rows.Select(r => string.Join(" ", new[] { "_textPuesto", "_textNombre", "_textScore" }.Select(t => r.transform.Find(t).GetComponent<TextMesh>().text))));
 	}
 
 	[Theory]
@@ -82,9 +84,8 @@ public class SocialTests
 	public void AReceivedGiftIsCountedAndAcceptedOnceThroughTheStore(string objectId, int stock, string product)
 	{
 		Start();
-		OpenFacebook();
 		GiftFromFriend(objectId, stock);
-		Play.Do("press Game ReceiveGiftList");
+		OpenFacebook(); // logging in receives the gift; the count shows when the screen opens again
 		OpenFacebook();
 		Assert.Equal("1", Screen("GuiFacebook").GetComponentInChildren<GiftNotifications>().transform.Find("quantity").GetComponent<TextMesh>().text);
 		Play.Do("tap 540 960");
@@ -108,7 +109,7 @@ public class SocialTests
 		List<object> gifts = Configuration.Instance.getGiftData();
 		Assert.Equal(new[] { "0:YOUR_COINS_OG_OBJECT_ID:2000", "1:YOUR_BOARDS_OG_OBJECT_ID:5" },
 			gifts.Cast<Dictionary<string, object>>().Select(g => g["id"] + ":" + g["obj"] + ":" + g["stk"]));
-		Assert.Equal(FB.UserId, ((Dictionary<string, object>)gifts[0])["user"]);
+		Assert.Equal("Ana", ((Dictionary<string, object>)gifts[0])["user"]);
 	}
 
 	[Fact]
@@ -128,20 +129,35 @@ public class SocialTests
 		Assert.False(read);
 	}
 
+	// The selector dialogs send to the friends their filters allow: a gift to those who play, an invite to the others;
+	// with no friend to pick, the player can only cancel.
 	[Theory]
-	[InlineData("SendGifts", "facebook_sendgift_failed1")]
-	[InlineData("Invite", "facebook_invite_failed1")]
-	public void SendingAGiftOrAnInviteWithNoFriendToPickShowsTheFailure(string button, string text)
+	[InlineData("SendGifts", false, "facebook_sendgift_failed1", null)]
+	[InlineData("Invite", false, "facebook_invite_failed1", null)]
+	[InlineData("SendGifts", true, "facebook_sendgift_success1", "Ana")]
+	[InlineData("Invite", true, "facebook_invite_success1", "Carla")]
+	public void SendingAGiftOrAnInviteGoesToTheFriendsTheDialogAllowsElseShowsTheFailure(string button, bool friends, string text, string recipient)
 	{
 		Start();
+		if (friends)
+		{
+			Play.Do("friend Ana 900");
+			Play.Do("friend Carla");
+		}
 		OpenFacebook();
 		Play.Do("press GuiFacebook(Clone) " + button);
 		if (button == "SendGifts")
 			Play.Do("press GuiFacebookSendGift(Clone) Yes");
 		Play.Frames(2);
 		GuiFacebookSharedSuccess message = Screen("GuiFacebookSharedSuccess").GetComponent<GuiFacebookSharedSuccess>();
-		Assert.True(message.Failed);
+		Assert.Equal(!friends, message.Failed);
 		Assert.Contains(IxviRo.GetInstance().GetLanguageValue(text), Texts<TextMesh>("GuiFacebookSharedSuccess", t => t.text));
+		foreach (string friend in new[] { "Ana", "Carla" })
+		{
+			Request[] received = null;
+			new Request().ReadAll(friend, FB.AccessToken, r => received = r);
+			Assert.Equal(friend == recipient ? 1 : 0, received.Length);
+		}
 	}
 
 	[Fact]
