@@ -1,5 +1,5 @@
 // The player's commands: frames, swipe, tap, key, press OBJECT METHOD [ARG], state; and the data the stand-ins' servers
-// would hold: remote KEY VALUE, friend NAME [SCORE], request FRIEND DATA.
+// would hold: remote KEY VALUE, friend NAME [SCORE], request FRIEND DATA, achievement ID TOTAL_STEPS.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -25,6 +25,7 @@ public static class Commands
 			case "remote": IxviRo.GetInstance().SetRemoteValue(w[1], string.Join(" ", w.Skip(2))); return "";
 			case "friend": FB.AddFriend(w[1], w.Length > 2 ? long.Parse(w[2]) : (long?)null); return "";
 			case "request": FB.RequestFrom(w[1], string.Join(" ", w.Skip(2))); return "";
+			case "achievement": GooglePlayGames.PlayGamesPlatform.Instance.SetAchievementTotalSteps(w[1], int.Parse(w[2])); return "";
 			default: throw new ArgumentException("unknown command " + w[0]);
 		}
 	}

@@ -34,7 +34,11 @@ public class GoogleServiceManager
 
     public void IncrementEvent(string eventId, uint steps)
     {
-        if (IsPlayerConnected()) Events[eventId] = (Events.ContainsKey(eventId) ? Events[eventId] : 0) + steps;
+        if (IsPlayerConnected())
+        {
+            Events[eventId] = (Events.ContainsKey(eventId) ? Events[eventId] : 0) + steps;
+            Debug.Log("Google Play event " + eventId + ": " + Events[eventId]);
+        }
     }
 
     // No image server here: the achievement icons load as no sprite.

@@ -1,4 +1,5 @@
-// Stand-in for the Google Play Games plugin: no Google server here, so the local player's scores and achievements stay in memory.
+// Stand-in for the Google Play Games plugin: no Google server here, so the local player's scores and achievements stay in memory;
+// each achievement's total steps, which the Play Console holds, is what the user gives through the host.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -42,10 +43,18 @@ namespace GooglePlayGames
         {
             if (m_userId != null)
             {
-                if (!m_achievements.ContainsKey(achievementId)) m_achievements[achievementId] = new Achievement { Id = achievementId };
-                m_achievements[achievementId].CurrentSteps += steps;
+                Achievement achievement = Entry(achievementId);
+                achievement.CurrentSteps = achievement.TotalSteps > 0 ? Math.Min(achievement.CurrentSteps + steps, achievement.TotalSteps) : achievement.CurrentSteps + steps;
             }
             if (callback != null) callback(m_userId != null);
+        }
+
+        public void SetAchievementTotalSteps(string achievementId, int totalSteps) { Entry(achievementId).TotalSteps = totalSteps; }
+
+        private Achievement Entry(string achievementId)
+        {
+            if (!m_achievements.ContainsKey(achievementId)) m_achievements[achievementId] = new Achievement { Id = achievementId };
+            return m_achievements[achievementId];
         }
 
         public void LoadScores(string leaderboardId, LeaderboardStart start, int rowCount, LeaderboardCollection collection, LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback)

@@ -190,6 +190,7 @@ public class SocialTests
 	public void ARunsScoreAndAchievementsReachGooglePlayAndItsScreensListThem()
 	{
 		Start();
+		Play.Do("achievement YOUR_ACHIEVEMENT_ID_1 1");
 		Configuration.Instance.reportScore(100000);
 		Play.Do("press Game setInitGame");
 		Play.Until(() => Game.GameState == eGameState.play);
@@ -203,9 +204,13 @@ public class SocialTests
 		Play.Frames(1);
 		string[] points = Texts<Text>("GuiAchievements", t => t.text).Where(t => t.Contains("/")).ToArray();
 		Assert.Equal(5, points.Length);
-		int steps = PlayGamesPlatform.Instance.GetAchievement("YOUR_ACHIEVEMENT_ID_1").CurrentSteps;
+		int steps = PlayGamesPlatform.Instance.GetAchievement("YOUR_ACHIEVEMENT_ID_2").CurrentSteps;
 		Assert.Equal(Mathf.FloorToInt(Play.Player.position.z * 0.1f), steps);
-		Assert.Contains(points, p => p.StartsWith(steps * 10 + "/"));
+		Assert.Contains(points, p => p == steps * 10 + "/0");
+		// The first distance achievement, its total given below the run's steps: unlocked, its steps at the total, ticked.
+		Assert.Equal("10/10", points[0]);
+		Assert.Equal(new[] { true, false, false, false, false }, Screen("GuiAchievements").GetComponentsInChildren<Transform>(true)
+			.Where(t => t.name == "Achievement(Clone)").Select(t => t.Find("Tick").gameObject.activeSelf));
 	}
 
 	[Fact]
