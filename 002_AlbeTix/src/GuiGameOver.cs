@@ -21,7 +21,11 @@ public class GuiGameOver : MonoBehaviour, IBXListener
 	void Start()
 	{
 		SetTexts();
-		showIconPoll();
+		// La votacion vuelve a "GuiGameOver(Clone)" por su nombre (GUIVotation): la pantalla de record no la abre.
+		if (name == "GuiGameOver(Clone)")
+		{
+			showIconPoll();
+		}
 	}
 
 	// La votacion de iconos, si hay un experimento disponible: al cerrarse llama a onAdLoseClosed.
