@@ -87,7 +87,14 @@ public class MyStore : MonoBehaviour
             IAPIdProvider iapIds = new IAPIdProvider(id, id, id, id, id, id);
             if (iap == eIAP.starterpack1 || iap == eIAP.starterpack2)
             {
-                m_products.Add(new StarterPackProduct(id, iapIds, "text_title_" + id, "text_Descrip_" + id, 1));
+                // Contenido del pack (valores de escena): monedas, tablas para usar, tablas y personaje.
+                StarterPackProduct pack = new StarterPackProduct(id, iapIds, "text_title_" + id, "text_Descrip_" + id, 1);
+                bool superPack = iap == eIAP.starterpack2;
+                pack.coins = superPack ? 15000 : 5000;
+                pack.quantityBoards = superPack ? 10 : 3;
+                pack.boards = superPack ? new eBoardType[] { eBoardType.board2, eBoardType.board3 } : new eBoardType[] { eBoardType.board1 };
+                pack.numberCharacter = superPack ? (int)eCharacterType.character2 : 0;
+                m_products.Add(pack);
             }
             else
             {
