@@ -142,6 +142,46 @@ public class StoreTests
 			Assert.Equal("--", GameObject.Find(product).transform.Find("_priceLabel").GetComponent<UnityEngine.UI.Text>().text);
 	}
 
+	// Only this test's own call makes billing answer paid: each pack grants its contents once, remove-ads hides the
+	// ads text, and a new device's restore gives remove-ads back without the coins again.
+	[Fact]
+	public void PaidPurchasesGrantTheirContentsAndAreRestored()
+	{
+		Play.Start();
+		UnityEngine.Purchasing.UnityPurchasing.AnswerPaid = true;
+		try
+		{
+			Play.Do("press Game changeGui GuiIAPStore");
+			Play.Frames(2);
+			Play.Do("press GuiIAPStore(Clone) BuyCoinPack1");
+			Assert.Equal(2500, Coins);
+			Assert.NotNull(GameObject.Find("frmPurchase"));
+			Play.Do("press GuiIAPStore(Clone) BuyStarterPack2");
+			Assert.Equal(2500 + 15000, Coins);
+			Assert.Equal(10, Store.getProductCount("boards"));
+			Assert.Equal(1, Store.FindProductBoard(eBoardType.board2).stock);
+			Assert.Equal(1, Store.FindProductBoard(eBoardType.board3).stock);
+			Assert.Equal(1, Store.FindProductCharacter(eCharacterType.character2).stock);
+			Assert.True(Play.Open("GuiFramePurchasedStarterPack"));
+			Play.Do("press GuiIAPStore(Clone) RemoveAds");
+			Assert.Contains("UnityPurchasing: removeads paid", Play.Log);
+			Play.Do("press Game changeGui GuiPushStarterPack");
+			Play.Frames(2);
+			Assert.True(Play.Open("GuiPushStarterPack"));
+			Assert.Null(GameObject.Find("adsText"));
+			Play.Start();
+			Play.Do("press Game changeGui GuiIAPStore");
+			Play.Frames(2);
+			Play.Do("press GuiIAPStore(Clone) restoreTransactions");
+			Assert.True(Store.IsRemoveAdsUnlocked());
+			Assert.Equal(0, Coins);
+		}
+		finally
+		{
+			UnityEngine.Purchasing.UnityPurchasing.AnswerPaid = false;
+		}
+	}
+
 	[Theory]
 	[InlineData("GuiConsumableStore", "event Rewarded DoubleReward")]
 	[InlineData("GuiIAPStore", "event Rewarded Coins")]
