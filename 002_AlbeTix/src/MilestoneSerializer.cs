@@ -9,7 +9,6 @@ public static class MilestoneSerializer
 		string result = string.Empty;
 		foreach (byte b in bytes) 
 		{
-			if (b == 0) break;
 			result += (char)b;
 		}
 		return result;	

@@ -35,11 +35,13 @@ public class SocialTests
 	// A friend's gift: an app request to the player carrying the data of the game's gifts (Gift.FillSendingData).
 	static void GiftFromFriend(string objectId, int stock)
 	{
+		Play.Do("friend Ana 900");
 		Play.Do("request Ana {\"stk\":" + stock + ",\"obj\":\"" + objectId + "\",\"gft\":1}");
 	}
 
 	static void InviteFromFriend()
 	{
+		Play.Do("friend Ana 900");
 		Play.Do("request Ana {\"inv\":1}");
 	}
 

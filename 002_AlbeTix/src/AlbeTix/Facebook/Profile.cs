@@ -201,7 +201,7 @@ namespace AlbeTix.Facebook
 		{
 			FB.API (query.ToString (), HttpMethod.GET, delegate(FBResult result){
 				var values = (Dictionary<string,object>)Json.Deserialize (result.Text);
-				var profile = values != null ? Deserialize (values) : this;
+				var profile = Deserialize (values);
 				if (callback != null) {
 					callback (profile);
 				}
