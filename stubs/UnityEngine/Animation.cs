@@ -21,7 +21,6 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        string playing;
 
         public AnimationClip clip { get; set; }
 
@@ -31,9 +30,8 @@ namespace UnityEngine
         }
 
         public bool Play() => clip != null && Play(clip.name);
-        public bool Play(string animation) { playing = animation; return true; }
+        public bool Play(string animation) => true;
         public void CrossFade(string animation) => Play(animation);
-        public bool IsPlaying(string name) => playing == name;
     }
 
     [Serializable]
@@ -132,7 +130,5 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => parameters[name] = value;
         public void SetInteger(string name, int value) => parameters[name] = value;
         public void SetTrigger(string name) => parameters[name] = true;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
     }
 }

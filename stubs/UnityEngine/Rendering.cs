@@ -68,12 +68,9 @@ namespace UnityEngine
         public void SetFloat(int nameID, float value) => properties[nameID] = value;
         public float GetFloat(int nameID) => properties.TryGetValue(nameID, out var v) && v is float f ? f : 0f;
         public void SetVector(int nameID, Vector4 value) => properties[nameID] = value;
-        public Vector4 GetVector(int nameID) => properties.TryGetValue(nameID, out var v) && v is Vector4 x ? x : default;
         public void SetTexture(string name, Texture value) => properties[Shader.PropertyToID(name)] = value;
-        public Texture GetTexture(string name) => properties.TryGetValue(Shader.PropertyToID(name), out var v) ? v as Texture : null;
         // Like Unity, a texture's offset is the z,w of its "<name>_ST" vector (x,y is the scale).
         public void SetTextureOffset(string name, Vector2 value) { var st = TextureST(name); properties[Shader.PropertyToID(name + "_ST")] = new Vector4(st.x, st.y, value.x, value.y); }
-        public Vector2 GetTextureOffset(string name) { var st = TextureST(name); return new Vector2(st.z, st.w); }
         Vector4 TextureST(string name) => properties.TryGetValue(Shader.PropertyToID(name + "_ST"), out var v) && v is Vector4 st ? st : new Vector4(1f, 1f, 0f, 0f);
     }
 

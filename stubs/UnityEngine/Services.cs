@@ -119,7 +119,6 @@ namespace UnityEngine
     {
         static Touch[] nextTouches = new Touch[0], current = new Touch[0];
         static HashSet<KeyCode> nextKeys = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static bool mouseNext, mouseHeld, mouseWas;
 
         public static Touch[] touches => current;
@@ -127,14 +126,13 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; private set; }
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
+        public static float GetAxis(string axisName) => 0f; // no axes are fed
         public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseHeld && !mouseWas;
         public static bool GetMouseButtonUp(int button) => button == 0 && !mouseHeld && mouseWas;
 
         public static void SetTouches(params Touch[] touches) => nextTouches = touches;
         public static void PressKey(KeyCode key) => nextKeys.Add(key);
-        public static void SetAxis(string axisName, float value) => axes[axisName] = value;
         public static void SetMouse(Vector3 position, bool down) { mousePosition = position; mouseNext = down; }
 
         internal static void BeginFrame()
@@ -154,7 +152,7 @@ namespace UnityEngine
         internal static void Clear()
         {
             nextTouches = current = new Touch[0];
-            nextKeys.Clear(); down.Clear(); up.Clear(); axes.Clear();
+            nextKeys.Clear(); down.Clear(); up.Clear();
             mouseNext = mouseHeld = mouseWas = false; mousePosition = Vector3.zero;
         }
     }

@@ -37,14 +37,6 @@ namespace AlbeTix.Store
             }
         }
 
-        public IAPIdProvider iapIds
-        {
-            get
-            {
-                return this.m_iapIds;
-            }
-        }
-
         public string name
         {
             get
