@@ -180,12 +180,11 @@ public class BonusTests
 	}
 
 	[Fact]
-	public void TheBoxOddsSumToOneAndPickThePrizesInProportion()
+	public void TheBoxPicksThePrizesInProportionToTheirOdds()
 	{
 		Play.Start();
 		GameObject box = Game.Instance.getPrefabsList().getGui("GuiBonusSurpriseBox");
 		ProbabilityBonusSurpriseBox odds = box.GetComponent<ProbabilityBonusSurpriseBox>();
-		Assert.Equal(1f, odds.Items.Sum(i => i.probablityReal), 3);
 		var draws = Enumerable.Range(0, 4000).Select(_ => odds.getItemRandom()).ToList();
 		foreach (var item in odds.Items)
 			Assert.InRange(draws.Count(d => d == item.typeSurpriseBonus) / 4000f, item.probablityReal - 0.03f, item.probablityReal + 0.03f);

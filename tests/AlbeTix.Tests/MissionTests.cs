@@ -126,19 +126,17 @@ public class MissionTests
 		Assert.Equal(200f, Coins);
 	}
 
-	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void TheNextTierUnlocksOnlyAfterTheTiersRewardIsPaidOnce(bool runEnded)
+	[Fact]
+	public void TheNextTierUnlocksOnlyAfterTheTiersRewardIsPaidOnce()
 	{
 		Returning("missionS_0=2", "missionS_1=2", "missionS_2=2", "missionRS_0=1", "missionRP_0=3");
-		if (runEnded)
-		{
-			MissionManager.Instance.Save(true);
-			MissionManager.Instance.Save(true);
-		}
 		MissionManager.Instance.ActivateGameMissions();
-		Assert.Equal(runEnded ? "1" : "0", Saved()["S3"]);
-		Assert.Equal(runEnded ? 1 : 0, MyStore.Instance.getProductCount("initialscoremultiplier"));
+		Assert.Equal("0", Saved()["S3"]);
+		Assert.Equal(0, MyStore.Instance.getProductCount("initialscoremultiplier"));
+		MissionManager.Instance.Save(true);
+		MissionManager.Instance.Save(true);
+		MissionManager.Instance.ActivateGameMissions();
+		Assert.Equal("1", Saved()["S3"]);
+		Assert.Equal(1, MyStore.Instance.getProductCount("initialscoremultiplier"));
 	}
 }

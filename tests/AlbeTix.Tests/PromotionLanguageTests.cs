@@ -63,12 +63,17 @@ public class PromotionLanguageTests
 	}
 
 	[Fact]
-	public void RevokeConsentRevokesThroughIxviRo()
+	public void RevokingConsentSignsOutOfGooglePlayAndRestartsTheAppOnce()
 	{
 		Play.Start();
+		GooglePlayGames.PlayGamesPlatform.Instance.Authenticate(null);
 		Play.Do("press Game addGui GuiRevokeConsent");
 		Play.Do("press GuiRevokeConsent(Clone) RevokeButton");
-		Assert.False((bool)Field(IxviRo.GetInstance(), "m_consent"));
+		Assert.False(GoogleServiceManager.instance.IsPlayerConnected());
+		Assert.True(Engine.QuitCalled);
+		Engine.QuitCalled = false;
+		Play.Do("press GuiRevokeConsent(Clone) RevokeButton"); // already revoked: nothing changes
+		Assert.False(Engine.QuitCalled);
 		Play.Do("press GuiRevokeConsent(Clone) CancelButton");
 		Play.Frames(1);
 		Assert.False(Play.Open("GuiRevokeConsent"));

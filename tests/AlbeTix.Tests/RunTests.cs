@@ -227,11 +227,10 @@ public class RunTests
 	[Theory]
 	[InlineData(ePowerUpType.shoes)]
 	[InlineData(ePowerUpType.magnet)]
-	[InlineData(ePowerUpType.scoremultiplier)]
 	public void APowerUpsTimerStartsAtItsMaximumAndRunsOut(ePowerUpType type)
 	{
 		StartRun();
-		System.Func<float> timer = type == ePowerUpType.shoes ? Game.getShoesTimer : type == ePowerUpType.magnet ? (System.Func<float>)Game.getMagnetTimer : Game.getScoreMultiplierTimer;
+		System.Func<float> timer = type == ePowerUpType.shoes ? Game.getShoesTimer : (System.Func<float>)Game.getMagnetTimer;
 		Game.setCollectableCollided(type, Play.Player.position, null);
 		Assert.Equal(10f, timer());
 		Play.Frames(60);

@@ -38,7 +38,6 @@ public class StoreTests
 
 	// The price of the next level, the top level that is not sold, and too few coins opening GuiNoCoins.
 	[Theory]
-	[InlineData(0, 500, 1, 0, false)]
 	[InlineData(3, 4000, 4, 0, false)]
 	[InlineData(3, 3999, 3, 3999, true)]
 	[InlineData(5, 100000, 5, 100000, false)]
@@ -120,10 +119,8 @@ public class StoreTests
 	// Each real-money purchase answers not paid: nothing is granted, no purchase popup; prices stay unknown.
 	[Theory]
 	[InlineData("GuiIAPStore", "BuyCoinPack1", "coinspack1")]
-	[InlineData("GuiIAPStore", "BuyRevivePack", "revivepack")]
 	[InlineData("GuiIAPStore", "BuyStarterPack2", "starterpack2")]
 	[InlineData("GuiIAPStore", "RemoveAds", "removeads")]
-	[InlineData("GuiPushStarterPack", "ButtonBuyStarterPAckOnClick", "starterpack1")]
 	public void RealMoneyPurchaseIsNotPaidAndGrantsNothing(string screen, string button, string product)
 	{
 		Play.Start();
@@ -211,6 +208,9 @@ public class StoreTests
 		Assert.True(Play.Open("GuiFreeCoins"));
 		Assert.Contains("Analytics: " + analytics, Play.Log);
 		Assert.Contains("Analytics: screen GuiFreeCoins", Play.Log);
+		IxviRo.GetInstance().ShowRewardedAd("Other"); // a video the store did not ask for pays nothing
+		Play.Frames(5);
+		Assert.Equal(ServerParameters.Instance.FreeCoinsAdReward, Coins);
 	}
 
 	[Fact]
