@@ -37,7 +37,9 @@ public static class Commands
 			: direction == "up" ? Vector3.up : direction == "down" ? Vector3.down : throw new ArgumentException(direction);
 		Input.SetTouches(new Touch { position = Centre, phase = TouchPhase.Began });
 		Engine.Frame();
-		Input.SetTouches(new Touch { position = Centre + d * 300f, phase = TouchPhase.Ended, deltaPosition = d * 300f });
+		Input.SetTouches(new Touch { position = Centre + d * 300f, phase = TouchPhase.Moved, deltaPosition = d * 300f });
+		Engine.Frame();
+		Input.SetTouches(new Touch { position = Centre + d * 300f, phase = TouchPhase.Ended });
 		Engine.Frame();
 	}
 

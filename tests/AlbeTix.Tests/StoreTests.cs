@@ -60,6 +60,8 @@ public class StoreTests
 		Assert.Equal(1, Store.getProductCount("boards"));
 		Play.Do("press GuiConsumableStore(Clone) MainMenu");
 		Run();
+		Play.Do("swipe right"); // a double tap right after a swipe
+		Play.Frames(40);
 		Play.Do("tap 540 960");
 		Play.Do("tap 540 960");
 		Play.Frames(2);
