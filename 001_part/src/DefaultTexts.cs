@@ -42,7 +42,7 @@ public class DefaultTexts : MonoBehaviour
         _dLangEN.Add("share_message","Hey! I am playing Bus Rush. Come play with me!");
         _dLangEN.Add("share1character_text","Would you like to share");
         _dLangEN.Add("share2character_text","your new character in Facebook?");
-        _dLangEN.Add("share1score_text","Would you like to shar");
+        _dLangEN.Add("share1score_text","Would you like to share");
         _dLangEN.Add("share2score_text","your highscore in Facebook?");
         _dLangEN.Add("avatar_text","Avatar");
         _dLangEN.Add("ruby_text","Ruby");
@@ -256,10 +256,10 @@ public class DefaultTexts : MonoBehaviour
     {
         _dLangPT.Add("share_title","COMPARTILHAR");
         _dLangPT.Add("share_message","Hey! Estou jogando Bus Rush. Venha jogar comigo!");
-        _dLangPT.Add("share1character_text","Would you like to share");
-        _dLangPT.Add("share2character_text","your new character in Facebook?");
-        _dLangPT.Add("share1score_text","Would you like to share");
-        _dLangPT.Add("share2score_text","your highscore in Facebook?");
+        _dLangPT.Add("share1character_text","Você gostaria de compartilhar");
+        _dLangPT.Add("share2character_text","seu novo personagem no Facebook?");
+        _dLangPT.Add("share1score_text","Você gostaria de compartilhar");
+        _dLangPT.Add("share2score_text","sua maior pontuação no Facebook?");
         _dLangPT.Add("avatar_text","Avatar");
         _dLangPT.Add("ruby_text","Rubi");
         _dLangPT.Add("board_text","Prancha");
@@ -461,7 +461,7 @@ public class DefaultTexts : MonoBehaviour
         _dLangRU.Add("facebook_sendgift_failed2","Попробуйте позже");
         _dLangRU.Add("facebook_invite_success1","Пригласить успешным");
         _dLangRU.Add("facebook_invite_success2","Спасибо за приглашение.");
-        _dLangRU.Add("facebook_invite_failed1","Пригласить удалось");
+        _dLangRU.Add("facebook_invite_failed1","Пригласить не удалось");
         _dLangRU.Add("facebook_invite_failed2","Попробуйте позже");
         _dLangRU.Add("saving","экономия");
         _dLangRU.Add("facebook_sendgift_unavailable1","пожалуйста, подождите");

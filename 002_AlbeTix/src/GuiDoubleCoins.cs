@@ -38,7 +38,7 @@ public class GuiDoubleCoins : MonoBehaviour {
 			yield return new WaitForEndOfFrame();
 		}
 		text_coins.text = Configuration.GetPointLanguage(coinsDouble);
-		GameObject.Find("GuiGameOver(Clone)").GetComponent<GuiGameOver> ().SetTexts ();
+		FindObjectOfType<GuiGameOver> ().SetTexts ();
 	}
 
 	public void startCount(){

@@ -117,6 +117,10 @@ public class RunTests
 		Assert.True(Game.NewRecord);
 		Assert.Equal(Game.getScore(), Configuration.Instance.getBestScore());
 		Assert.Equal(Game.getScore(), PlayerPrefs.GetInt("BestScore"));
+		int coins = Game.getCoinsCount();
+		Play.Do("press GuiNewRecord(Clone) DoubleCoinsVideo"); // the record screen doubles the run's coins as the game-over one does
+		Play.Frames(150);
+		Assert.Equal(2 * coins, Game.getCoinsCount());
 		Play.Do("press GuiNewRecord(Clone) Restart");
 		Play.Until(() => Game.GameState == eGameState.play && Play.Open("GuiHud"));
 		Assert.True(Play.Player.position.z < 20f);
