@@ -23,6 +23,20 @@ public class PromotionLanguageTests
 		Assert.True(bubble == null);
 	}
 
+	// A bubble that overlaps a border box below it collides with the box's top, pushed up.
+	[Fact]
+	public void BubbleOnABorderBelowCollidesWithItsTop()
+	{
+		Play.Start();
+		GameObject bubble = new GameObject("Bubble");
+		bubble.AddComponent<CircleCollider2D>().radius = 1;
+		GameObject border = new GameObject("Border");
+		border.AddComponent<BoxCollider2D>();
+		border.transform.position = new Vector3(0, -1.2f, 0);
+		UnscaledPhysicsObject[] objects = { bubble.AddComponent<UnscaledPhysicsObject>(), border.AddComponent<UnscaledPhysicsObject>() };
+		Assert.Equal(Vector3.up, Assert.Single(objects[0].CheckCollision(objects.ToList())).normal);
+	}
+
 	[Fact]
 	public void RateStarsLeadToRatingInTheStoreOrToThanksAndFeedback()
 	{
@@ -138,6 +152,13 @@ public class PromotionLanguageTests
 		Assert.Equal(new[] { url }, Engine.OpenedUrls);
 		Assert.True(view == null);
 		Assert.NotNull(Object.FindObjectOfType<BubbleCPView>());
+		// With an event system in the scene the taps are its own: the view does not handle them too.
+		new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+		CrossPromotionManager.Instance.DestroyAd();
+		view = (InterstitialCPView)CrossPromotionManager.Instance.InstantiateAd(AdType.Interstitial);
+		Play.Frames(1);
+		TapOn(view, view.transform.Find("Big_Vertical/Horizontal/InstallButton"));
+		Assert.Single(Engine.OpenedUrls);
 	}
 
 	// Downloads fail here: the manager keeps the default type (no interstitial is ready); a bubble shows the ad without

@@ -36,12 +36,12 @@ namespace AlbeTix.CrossPromotion
 		}
 	
 		protected virtual void Awake() {
-			if (FindObjectsOfType<EventSystem> () == null)
+			if (FindObjectsOfType<EventSystem> ().Length == 0)
 				m_CheckManualInput = true;
 		}
 	
 		protected virtual void Update () {
-			if (CheckManualInput)
+			if (!CheckManualInput)
 				return;
 			if(Input.touches.Length > 0){
 				Touch touch = Input.touches[0];

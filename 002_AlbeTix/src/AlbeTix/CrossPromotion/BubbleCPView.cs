@@ -333,7 +333,7 @@ namespace AlbeTix.CrossPromotion
                     OnPointerDown(t.position);
                 }
 
-                if (t.phase == TouchPhase.Ended)
+                if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
                 {
                     OnPointerUp(t.position);
                 }
@@ -390,6 +390,7 @@ namespace AlbeTix.CrossPromotion
                         activeBubbles.Remove(bubbleController);
                     }
 
+                    bubblesInstances.Remove(bubbleController);
                     bubbleController.FadeDestroy(1f);
 
                     UpdateBackground();

@@ -253,7 +253,7 @@ namespace AlbeTix.CrossPromotion
             float elapsed = 0;
             float perc = 0;
 
-            while (perc <= 1)
+            while (perc < 1)
             {
                 perc = Mathf.Clamp01(elapsed / zoomTime);
 

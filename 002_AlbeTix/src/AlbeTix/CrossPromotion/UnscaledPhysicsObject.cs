@@ -169,6 +169,7 @@ namespace AlbeTix.CrossPromotion {
 										{
 											ray.direction = Vector3.up;
 										}
+										ray.origin = scaledColliderPosition - ray.direction * scaledColliderRadius;
 									}
 									if(boxColliderHit == false){
 										collisions.Add (new UnscaledCollision (transform.position, otherCollider.transform.forward, thisColliderObject,this));
