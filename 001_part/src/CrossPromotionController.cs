@@ -178,6 +178,7 @@ public class CrossPromotionController : MonoBehaviour {
 
 		if(_aspect != _guiCamera.aspect)
 		{
+			AdjustCameraBounds();
 			if(_lastBubble && _lastBubble.docked == true) {
 				_lastBubble.transform.localPosition = transform.InverseTransformPoint(GetDockPosition());
 			}
@@ -185,7 +186,6 @@ public class CrossPromotionController : MonoBehaviour {
 			_aspect = _guiCamera.aspect;
 			AdjustDocks();
 			AdjustBorders();
-			AdjustCameraBounds();
 
 
 		}
@@ -336,7 +336,7 @@ public class CrossPromotionController : MonoBehaviour {
 		borders[0].name = "Left";
 		borders[1].name = "Up";
 		borders[2].name = "Right";
-		borders[3].name = "Left";
+		borders[3].name = "Down";
 	}
 
 	private IEnumerator GetFirstAd()
@@ -411,6 +411,7 @@ public class CrossPromotionController : MonoBehaviour {
 			}
 			else
 			{
+				popUp.gameObject.SetActive(true);
 				popUp.text = count.ToString("n0");
 			}
 		}
@@ -570,7 +571,7 @@ public class CrossPromotionController : MonoBehaviour {
 			yield return null;
 		}
 
-		if(_firstBubble)
+		if(_firstBubble && bubble)
 		{
 			_firstBubble = false;
 			bubble.GetComponent<AdBubbleEventHandler>().OnClick();

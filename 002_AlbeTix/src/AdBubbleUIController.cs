@@ -194,7 +194,7 @@ public class AdBubbleUIController : MonoBehaviour
 			{
 				OnPointerDown (touch.position);
 			} 
-			else if (touch.phase == TouchPhase.Ended)
+			else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 			{
 				OnPointerUp (touch.position);
 			} 
