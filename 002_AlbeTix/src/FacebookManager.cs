@@ -311,9 +311,8 @@ public class FacebookManager : MonoBehaviour {
 			if (shared != null)
                 {
                     shared(recipients.Length > 0);
-
-                    if (recipients.Length > 0) Configuration.Instance.resetShowFacebookInvite();
                 }
+                if (recipients.Length > 0) Configuration.Instance.resetShowFacebookInvite();
             }
             );
         }

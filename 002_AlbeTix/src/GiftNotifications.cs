@@ -9,7 +9,7 @@ public class GiftNotifications : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-        updateQuantity();
+        if (!Configuration.Instance.ReceivingGifts) updateQuantity();
 	}
 	
 	// Update is called once per frame

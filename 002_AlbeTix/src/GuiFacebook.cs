@@ -333,6 +333,7 @@ public class GuiFacebook : MonoBehaviour {
     #region MANAGE FACEBOOK RANKING
     void ReadFriendScoreListCallback(Score[] scores)
     {
+        _waitingRanking = scores.Length > 0;
         if (scores.Length > 0)
         {
             FrmAddFriends.SetActive(false);
@@ -351,12 +352,10 @@ public class GuiFacebook : MonoBehaviour {
                 {
                     StartCoroutine(p.picture.DownloadAsyncCoroutine(p.picture.source, (picture) =>
                     {
-                        if (picture.texture != null)
-                        {
-                            UpdateRankingItem(picture.from, picture.texture);
-                        }
+                        UpdateRankingItem(picture.from, picture.texture);
                     }));
                 }
+                else UpdateRankingItem(p.userId, (Texture2D)null);
 
             });
         }
@@ -401,7 +400,7 @@ public class GuiFacebook : MonoBehaviour {
         {
             if (item.UserID == id)
             {
-                item.Picture.sprite = Sprite.Create(pPicture, new Rect(0, 0, pPicture.width, pPicture.height), Vector2.one * 0.5f);
+                if (pPicture != null) item.Picture.sprite = Sprite.Create(pPicture, new Rect(0, 0, pPicture.width, pPicture.height), Vector2.one * 0.5f);
                 item.Updated = true;
             }
             if (!item.Updated) all = false;

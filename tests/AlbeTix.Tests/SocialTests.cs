@@ -121,14 +121,53 @@ public class SocialTests
 		var answers = new List<bool>();
 		Game.FacebookManager.PublishScore(10, eCharacterType.character1, eSkinType.skin0, s => answers.Add(s));
 		Game.FacebookManager.InviteFriends(s => answers.Add(s));
+		new Feed().PublishWithMessageDialog((f, id, s) => answers.Add(s));
 		Score[] scores = null;
 		new Score().ReadFriendScoreList(FB.AppId, s => scores = s);
-		Assert.Equal(new[] { false, false }, answers);
+		Assert.Equal(new[] { false, false, false }, answers);
 		Assert.Empty(scores);
 		Game.FacebookManager.Login(null);
 		bool? read = null;
 		new Request().ReadSingle("missing", (r, success) => read = success);
 		Assert.False(read);
+	}
+
+	[Fact]
+	public void AGiftFromAFriendOfAnEarlierStartIsListedAndAccepted()
+	{
+		string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "AlbeTix.Tests", System.Guid.NewGuid().ToString("N"));
+		Play.Start(dataPath: data);
+		GiftFromFriend("YOUR_COINS_OG_OBJECT_ID", 2000);
+		OpenFacebook();
+		Play.Start(dataPath: data); // Ana is not given this start: her profile can't be read
+		OpenFacebook();
+		Play.Do("tap 540 960");
+		Assert.Equal(2000, MyStore.Instance.FindCoin().stock);
+	}
+
+	[Fact]
+	public void TheFacebookScreenClosesOnceItsRankingIsRead()
+	{
+		Start();
+		Play.Do("friend Ana 900");
+		OpenFacebook();
+		Play.Do("press GuiFacebook(Clone) DestroyWhenUpdated");
+		Play.Frames(60);
+		Assert.False(Play.Open("GuiFacebook"));
+	}
+
+	[Fact]
+	public void ReadingTheAcceptedRequestsAgainGivesEachOnce()
+	{
+		Start();
+		Game.FacebookManager.Login(null);
+		GiftFromFriend("YOUR_COINS_OG_OBJECT_ID", 2000);
+		Request[] received = null;
+		new Request().ReadAll(FB.UserId, FB.AccessToken, r => received = r);
+		var counts = new List<int>();
+		for (int i = 0; i < 2; i++)
+			new Request().ReadAllAcceptedURL("https://apps.facebook.com/?request_ids=" + received[0].requestId, r => counts.Add(r.Length));
+		Assert.Equal(new[] { 1, 1 }, counts);
 	}
 
 	// The selector dialogs send to the friends their filters allow: a gift to those who play, an invite to the others;

@@ -88,6 +88,7 @@ namespace AlbeTix.Facebook {
 		/// </summary>
 		/// <param name="callback">Callback.</param>
 		public void PublishWithMessageDialog(PostDelegate callback){
+			postId = string.Empty;
 			if(FB.IsLoggedIn){
 				FB.Feed(
 					string.Empty,
@@ -116,6 +117,9 @@ namespace AlbeTix.Facebook {
 						}
 					}
 				);
+			} else {
+				if(callback != null)
+					callback(this, string.Empty, false);
 			}
 		}
 

@@ -20,7 +20,7 @@ namespace AlbeTix.Facebook {
 			SetObjectType(applicationNamespace, type);
 			SetApplicationId(applicationId);
 			SetUserId(userId);
-			SetURL("http://samples.ogp.me/" + FB.UserId);
+			SetURL("http://samples.ogp.me/" + userId);
 			SetDescription(string.Empty);
 			SetImage("https://fbstatic-a.akamaihd.net/images/devsite/attachment_blank.png");
 		}

@@ -49,6 +49,9 @@ namespace AlbeTix.Facebook {
 							callback(this, false);
 					}
 				}, properties);
+			} else {
+				if(callback != null)
+					callback(this, false);
 			}
 		}
 

@@ -165,7 +165,7 @@ namespace AlbeTix.Facebook
 			}
 
 			if (values.ContainsKey ("album")) {
-				album = (string)values ["album"];
+				album = (string)((Dictionary<string,object>)values ["album"]) ["id"];
 			}
 
 			if (values.ContainsKey ("backdated_time")) {

@@ -201,7 +201,7 @@ namespace AlbeTix.Facebook
 		{
 			FB.API (query.ToString (), HttpMethod.GET, delegate(FBResult result){
 				var values = (Dictionary<string,object>)Json.Deserialize (result.Text);
-				var profile = Deserialize (values);
+				var profile = result.Error == null ? Deserialize (values) : this;
 				if (callback != null) {
 					callback (profile);
 				}
@@ -234,7 +234,7 @@ namespace AlbeTix.Facebook
 
 			#region Birthday
 			if (values.ContainsKey ("birthday")) {
-				birthday = DateTime.Parse ((string)values ["birthday"]);
+				birthday = DateTime.Parse ((string)values ["birthday"], System.Globalization.CultureInfo.InvariantCulture);
 			}
 			#endregion // Birthday
 

@@ -431,6 +431,7 @@
             {
               // We'll have to wait end of request reading
               m_pendingRequests = true;
+              m_acceptedRequests.Clear();
 
               // Counter
               int n = 0;
