@@ -428,8 +428,8 @@ public class Game : MonoBehaviour, IBXListener
 		float DIST = 30f;
 
 		_player.transform.position -= Vector3.forward*DIST*_deltaTime;
-		_guardController.transform.position -= Vector3.forward*DIST;
-		_cameraController.transform.position -= Vector3.forward*DIST;
+		_guardController.transform.position -= Vector3.forward*DIST*_deltaTime;
+		_cameraController.transform.position -= Vector3.forward*DIST*_deltaTime;
 	}
 
 	private void playTutorial()
@@ -689,10 +689,10 @@ public class Game : MonoBehaviour, IBXListener
 		GameObject _gui = _prefabs.getGui(pGui);
 		if(_gui == null)
 		{
-			GuiSceneController guiSceneController = GameObject.Find("GuiSceneController").GetComponent<GuiSceneController>();
+			GameObject guiSceneController = GameObject.Find("GuiSceneController");
 			if(guiSceneController != null)
 			{
-				_gui = guiSceneController.getGui(pGui);
+				_gui = guiSceneController.GetComponent<GuiSceneController>().getGui(pGui);
 			}
 		}
 		if(_gui != null)
@@ -1199,7 +1199,7 @@ public class Game : MonoBehaviour, IBXListener
 		float value = 0f;
 		Vector3 _originHit = origen + Vector3.up *2f;
 
-		RaycastHit[] _hits = Physics.RaycastAll(_originHit,Vector3.down, 3f, LayerMask.NameToLayer("Obstacle"));
+		RaycastHit[] _hits = Physics.RaycastAll(_originHit,Vector3.down, 3f, 1 << LayerMask.NameToLayer("Obstacle"));
 		if(_hits.Length>0)
 		{
 			value = _hits[0].point.y;

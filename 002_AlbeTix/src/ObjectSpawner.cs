@@ -217,7 +217,7 @@ public class ObjectSpawner : MonoBehaviour
             {
                 destroyBackObjects();
             }
-            if (!_debug)
+            if (!_debug || _streetTest == null)
             {
                 spawnStreets();
 
@@ -448,7 +448,7 @@ public class ObjectSpawner : MonoBehaviour
             if (UnityEngine.Random.Range(0.0f, 100.0f) < _chancePercentageBox)
             {
                 GameObject box = Instantiate(_surpriseBox) as GameObject;
-                box.transform.position = new Vector3(UnityEngine.Random.Range(-1, 2), _pogoCoinsPosition.y, _pogoCoinsPosition.z);
+                box.transform.position = new Vector3(UnityEngine.Random.Range(-1, 2) * 3.1666667f, _pogoCoinsPosition.y, _pogoCoinsPosition.z);
                 _isCreateBox = true;
             }
         }

@@ -261,6 +261,17 @@ public class RunTests
 	}
 
 	[Fact]
+	public void ASurpriseBoxInAJetPacksCoinTrailSitsOnALane()
+	{
+		StartRun();
+		ObjectSpawner spawner = Object.FindObjectOfType<ObjectSpawner>();
+		typeof(ObjectSpawner).GetField("_chancePercentageBox", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(spawner, 100f); // the scene's odds of a box in the trail
+		Game.setCollectableCollided(ePowerUpType.jetpack, Play.Player.position, null);
+		Play.Until(() => GameObject.Find("_surpriseBox(Clone)") != null, 300);
+		Assert.Contains(GameObject.Find("_surpriseBox(Clone)").transform.position.x, new[] { -3.1666667f, 0f, 3.1666667f });
+	}
+
+	[Fact]
 	public void TheRunSpeedGrowsWithDistanceUpToTheMaximum()
 	{
 		StartRun();
