@@ -30,6 +30,10 @@ public class BonusSpawner : MonoBehaviour {
         }
 
         int index = getIndexSpawn();
+        if (index == -1) {
+            Destroy(gameObject);
+            return;
+        }
         if (Game.Instance.InstantiateEntranceBonus == true) {
             if (getTypeSurprise(index) == eTypeSurpriseBonus.pogoBonusChina || getTypeSurprise(index) == eTypeSurpriseBonus.entranceBonusDowntown) {
                 Destroy(gameObject);

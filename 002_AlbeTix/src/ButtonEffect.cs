@@ -48,9 +48,9 @@ public class ButtonEffect : MonoBehaviour {
             if (Animate && Time.deltaTime != 0) {
                 if (accumTime < 1)
                 {
+                    accumTime += Time.deltaTime / TimeInSeconds;
                     SetButtonSpriteRenderersColor(_ColorStay, _ColorRelease, accumTime);
                     SetButtonTextMeshsColor(_ColorStay, _ColorRelease, accumTime);
-                    accumTime += Time.deltaTime / TimeInSeconds;
                 }
 			}else{
                 SetButtonSpriteRenderersColor(_ColorStay, _ColorRelease, 1f);

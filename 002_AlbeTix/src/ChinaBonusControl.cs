@@ -83,7 +83,7 @@ public class ChinaBonusControl : ABonus {
             cameraFollow.transform.position = new Vector3(0f, 11f, -680f);
             cameraFollow.transform.rotation = Quaternion.Euler(10f, 0f, 0f);
         } else {
-            cameraFollow.transform.position = new Vector3(0f, player.position.y + cameraFollow.height, player.position.z + cameraFollow.distanceJetPack);
+            cameraFollow.transform.position = new Vector3(0f, player.position.y + cameraFollow.height, player.position.z - cameraFollow.distanceJetPack);
             cameraFollow.transform.rotation = Quaternion.Euler(10f, 0f, 0f);
             Time.timeScale = 1.1f;
         }

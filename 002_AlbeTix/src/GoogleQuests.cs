@@ -44,6 +44,7 @@ public class GoogleQuests : UnityEngine.MonoBehaviour
 
 	private void CoinCollected (int total)
 	{
+		GoogleServiceManager.instance.IncrementEvent (IDEventJuntarMoneda, 1u);
 		if (total == totalMonedasPartida) {
 			GoogleServiceManager.instance.IncrementEvent (IDEventJuntarTotalMonedasPartida, 1u);
 		}

@@ -120,7 +120,7 @@ public class LabelsHud : MonoBehaviour
         Debug.Log("5");
         _labelMultiplier.text = "x" + _game.getInGameScoreMultiplier().ToString();
 
-        if (_bestScore <= _game.getScore())
+        if (_bestScore < _game.getScore())
         {
             _labelBestScore.text = Configuration.GetPointLanguage(_game.getScore());
             if (!starsShowed)

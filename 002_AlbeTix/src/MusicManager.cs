@@ -113,7 +113,7 @@ public class MusicManager : MonoBehaviour
 	}
     IEnumerator fadeOutMusicRealTime (AudioClip nextAudio)
 	{
-        while (GetComponent<AudioSource>().volume != 0)
+        do
         {
             GetComponent<AudioSource>().volume -= 1 * Time.unscaledDeltaTime;
             if (GetComponent<AudioSource>().volume <= 0)
@@ -123,7 +123,7 @@ public class MusicManager : MonoBehaviour
                 GetComponent<AudioSource>().Play();
             }
             yield return null;
-        }
+        } while (GetComponent<AudioSource>().volume != 0);
 
 		if (Configuration.Instance.getSound ()) 
 		{

@@ -90,11 +90,14 @@ public class ObjetcSpawner : MonoBehaviour
         }
         else
         {
-            _streetTest = GameObject.FindWithTag("Street");
-            _moduloTest = GameObject.FindWithTag("Complejo");
+            if (_streetTest == null)
+            {
+                _streetTest = GameObject.FindWithTag("Street");
+                _moduloTest = GameObject.FindWithTag("Complejo");
 
-            _streetTest.SetActive(false);
-            _moduloTest.SetActive(false);
+                _streetTest.SetActive(false);
+                _moduloTest.SetActive(false);
+            }
 
             spawnStreetsDebug();
         }

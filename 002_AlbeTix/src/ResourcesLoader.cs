@@ -49,7 +49,7 @@ public class ResourcesLoader : MonoBehaviour, IBXListener
     // Update is called once per frame
     private void Update()
     {
-        if (!mustLoad)
+        if (!mustLoad || state > 10)
             return;
 
         switch (state)
@@ -72,7 +72,7 @@ public class ResourcesLoader : MonoBehaviour, IBXListener
                 break;
         }
         state++;
-        _progressInterface.State = state;
+        _progressInterface.State = Mathf.Min(state, 10);
     }
 
     IEnumerator LoadYourAsyncScene()

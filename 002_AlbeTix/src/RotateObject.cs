@@ -79,6 +79,6 @@ public class RotateObject : MonoBehaviour
 	public static void AddComponentInObject( GameObject obj, float speed, Vector3 direction, bool ignoreTimeScale, bool autoRotate)
 	{
 		RotateObject r = getAddComponentInObject( obj, speed, direction, ignoreTimeScale);
-		r.stopRotation = autoRotate;
+		r.stopRotation = !autoRotate;
 	}
 }
