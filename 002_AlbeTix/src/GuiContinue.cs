@@ -107,7 +107,7 @@ public class GuiContinue : MonoBehaviour, IBXListener {
 			if(videoAvailable){
 				PlayerPrefs.SetInt("HideAdTimes", reviveAdAlternativeTimes);
 			}else{
-				PlayerPrefs.SetInt("HideAdTimes", hideAdTimes-1);
+				PlayerPrefs.SetInt("HideAdTimes", Mathf.Max(hideAdTimes-1, 0));
 			}
 		}
 		revivePack = MyStore.Instance.FindProductIAP("revivepack");
@@ -241,9 +241,9 @@ public class GuiContinue : MonoBehaviour, IBXListener {
 
 	public void ContinueAd(){
 		JPAnalyticsController.Instance.ButtonPress ("Continue_Ad");
-		_continuePressed = true;
 		PlayerPrefs.SetInt("buyReviveSkips", cantRevivesSkip+1);
 		if (IxviRo.GetInstance ().IsRewardedAdAvailableToShow()) {
+			_continuePressed = true;
 			m_pressDoubleFreeCoins = true;
 			loading.SetActive(true);
 			IxviRo.GetInstance().ShowRewardedAd("Revive");

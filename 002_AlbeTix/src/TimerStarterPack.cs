@@ -40,7 +40,7 @@ public class TimerStarterPack : MonoBehaviour {
         if (timer.Ticks >= 0 && m_lastSecond != timer.Seconds)
         {
             m_lastSecond = timer.Seconds;
-            m_timerText.text = string.Format("{0}:{1}:{2}", timer.Hours.ToString("00"), timer.Minutes.ToString("00"), timer.Seconds.ToString("00"));
+            m_timerText.text = string.Format("{0}:{1}:{2}", ((int)timer.TotalHours).ToString("00"), timer.Minutes.ToString("00"), timer.Seconds.ToString("00"));
         }
     }
 }

@@ -141,6 +141,16 @@ public class StoreTests
 			Assert.Equal("--", GameObject.Find(product).transform.Find("_priceLabel").GetComponent<UnityEngine.UI.Text>().text);
 	}
 
+	// A starter pack with a day and some hours left counts down all its hours.
+	[Fact]
+	public void StarterPackTimerCountsTheFullDayDown()
+	{
+		Play.Start(commands: "remote timeDurationStarterPack1 30");
+		Play.Do("press Game changeGui GuiIAPStore");
+		Play.Frames(2);
+		Assert.StartsWith("29:", GameObject.Find("TimerStarterPack1").transform.Find("m_timerText").GetComponent<UnityEngine.UI.Text>().text);
+	}
+
 	// The stores' Boards button opens the board selection (a blank screen: no class of it is in the code).
 	[Theory]
 	[InlineData("GuiIAPStore")]
