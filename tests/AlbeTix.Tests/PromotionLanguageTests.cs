@@ -183,11 +183,12 @@ public class PromotionLanguageTests
 	// The remote config's "iconpoll" (ExperimentBatchSerializer of KVOExperimentSerializer lines): two running experiments
 	// of three icons (local PNG files, a header is all the engine reads) and one that has ended; a poll shown may come back
 	// at once, and the rating is due at the first game over. The poll opens on the game-over screen of a later session.
+	// The ended one's icon URLs hold "???", so their Base64, the cache's file name, has a slash.
 	static GUIVotation OpenPoll()
 	{
 		string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "AlbeTix.Tests", System.Guid.NewGuid().ToString("N"));
 		Play.Start(dataPath: data);
-		string polls = string.Join(",", Experiment(data, "exp1", "2024", "2099"), Experiment(data, "exp2", "2024", "2099"), Experiment(data, "ended", "2020", "2021"));
+		string polls = string.Join(",", Experiment(data, "exp1", "2024", "2099"), Experiment(data, "exp2", "2024", "2099"), Experiment(data, "ended???", "2020", "2021"));
 		Play.Start(dataPath: data, commands: new[] { "remote iconpoll " + polls, "remote iconExperimentTimeInterval 0", "remote first_rate_frequency 0" });
 		return GameOver();
 	}
@@ -251,6 +252,15 @@ public class PromotionLanguageTests
 		Play.Do("press GUIIconVotation(Clone) BackMenu");
 		Assert.Equal(new[] { "exp1", "exp2" }, Sent().Select(l => l.Split('"')[3]).OrderBy(id => id));
 		Assert.Null(GameOver());
+	}
+
+	// The cache keeps the running experiments' icons only.
+	[Fact]
+	public void IconPollCacheDeletesTheEndedExperimentsIcons()
+	{
+		OpenPoll();
+		string cache = System.IO.Path.Combine(Application.persistentDataPath, "icon_poll", "cache", "icon");
+		Assert.Equal(6, System.IO.Directory.GetFiles(cache, "*", System.IO.SearchOption.AllDirectories).Length);
 	}
 
 	// A tap where the view's camera shows the bubble or button.

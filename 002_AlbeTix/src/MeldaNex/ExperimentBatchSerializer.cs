@@ -37,12 +37,12 @@ namespace MeldaNex
 			{
 				string tmp = id;
 				int index = tmp.IndexOf('{');
-				if (index != -1)
+				if (index == 0)
 				{
 					tmp = tmp.Remove(index, 1);
 				}
 				index = tmp.LastIndexOf('}');
-				if (index != -1)
+				if (index != -1 && index == tmp.Length - 1)
 				{
 					tmp = tmp.Remove(index, 1);
 				}

@@ -177,12 +177,12 @@ namespace MeldaNex
 
 		private string Crypt(string text)
 		{
-			return System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text));
+			return System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text)).Replace('/', '_');
 		}
 
 		private string Derypt(string text)
 		{
-			return System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(text));
+			return System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(text.Replace('_', '/')));
 		}
 	}
 }

@@ -30,13 +30,13 @@ namespace MeldaNex
 			Experiment exp = m_experiment;
 			List<string> expSerialize = new List<string>();
 			expSerialize.Add(Serialize("expid", exp.experimentId));
-			expSerialize.Add(Serialize("startdate", exp.startDate.ToString("dd/MM/yyyy HH:mm")));
-			expSerialize.Add(Serialize("enddate", exp.endDate.ToString("dd/MM/yyyy HH:mm")));
+			expSerialize.Add(Serialize("startdate", exp.startDate.ToString("dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture)));
+			expSerialize.Add(Serialize("enddate", exp.endDate.ToString("dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture)));
 			expSerialize.Add(Serialize("iconsort", ((int)exp.iconSortType).ToString()));
 
 			foreach(KeyValuePair<string, string> iconUrl in exp.iconUrls)
 			{
-				expSerialize.Add(Serialize(iconUrl.Key, iconUrl.Value));
+				expSerialize.Add(Serialize("iconurl" + iconUrl.Key, iconUrl.Value));
 			}
 
 			return string.Join(",", expSerialize.ToArray());
@@ -72,7 +72,7 @@ namespace MeldaNex
 				{
 					string strAux = kv.Key.Remove(index, 7);
 
-					exp.iconUrls.Add(strAux, kv.Value);
+					exp.iconUrls[strAux] = kv.Value;
 				}
 			}
 		}
