@@ -15,7 +15,7 @@ public static class MilestoneSerializer
 	}
 	public static byte[] SerializeToByteArray(string s) 
 	{
-		int size = 1024;	
+		int size = s.Length;	
 		byte[] bytes = new byte[size];
 		for (int i = 0; i < s.Length; i++) 
 		{

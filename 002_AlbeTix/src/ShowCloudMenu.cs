@@ -16,23 +16,32 @@ public class ShowCloudMenu : MonoBehaviour
 		{
 			if(GoogleServiceManager.instance.IsPlayerConnected())
 			{
-				this.gameObject.SetActive(true);
+				SetMenuActive(true);
 			}
 			else
 			{
-				this.gameObject.SetActive(false);
+				SetMenuActive(false);
 			}
 		}
 		else
 		{
 			if(GoogleServiceManager.instance.IsPlayerConnected())
 			{
-				this.gameObject.SetActive(false);
+				SetMenuActive(false);
 			}
 			else
 			{
-				this.gameObject.SetActive(true);
+				SetMenuActive(true);
 			}
+		}
+	}
+
+	// The object itself stays active, so that Update goes on checking the connection.
+	private void SetMenuActive(bool active)
+	{
+		foreach(Transform child in transform)
+		{
+			child.gameObject.SetActive(active);
 		}
 	}
 }

@@ -14,6 +14,7 @@ public class TestBytesMissions : MonoBehaviour {
 
 	public void Load()
 	{
+		if (bytes == null) return;
 		MissionManager.Instance.LoadMissionByByte (bytes,0,bytes.Length);
 
 	}

@@ -89,6 +89,7 @@ public class MissionTests
 		RunToEnd();
 		byte[] bytes = MissionManager.Instance.getByteSave();
 		Assert.Equal("5", Saved()["P0"]);
+		Assert.DoesNotContain((byte)0, bytes); // no padding that reads back as null chars
 		Play.Start(false, path);
 		Assert.Equal(bytes, MissionManager.Instance.getByteSave());
 		Play.Start();

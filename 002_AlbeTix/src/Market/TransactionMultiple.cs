@@ -90,8 +90,11 @@ namespace Market
         #region ITransaction methods
         public void Excecute()
         {
+            m_successN = 0;
             foreach (ITransaction Transaction in m_transactions)
             {
+                Transaction.Success -= new TransactionHandler(TransactionSuccess);
+                Transaction.Fail -= new TransactionHandler(TransactionFail);
                 Transaction.Success += new TransactionHandler(TransactionSuccess);
                 Transaction.Fail += new TransactionHandler(TransactionFail);
                 Transaction.Excecute();

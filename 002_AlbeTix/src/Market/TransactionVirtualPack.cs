@@ -91,8 +91,8 @@ namespace Market
                 return;
             }
 
-            bool success = true;
-            for (int i = 0; i < m_quantity; i ++ )
+            bool success = Store.Current.Enough(Exchange, Price * m_quantity);
+            for (int i = 0; success && i < m_quantity; i ++ )
             {
                 if (Store.Current.Enough(Exchange, Price))
                 {
