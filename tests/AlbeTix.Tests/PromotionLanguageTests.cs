@@ -5,21 +5,27 @@ using Xunit;
 
 public class PromotionLanguageTests
 {
+	// The default ads' images can't download here: the manager is given one whose image is a local PNG file.
 	[Fact]
 	public void MainMenuShowsABubbleAdWhoseClickOpensTheStore()
 	{
 		Play.Start();
-		BubbleCPView view = Object.FindObjectOfType<BubbleCPView>();
-		Assert.NotNull(view);
+		string url = "https://play.google.com/store/apps/details?id=com.samplegames.racer";
+		CrossPromotionManager manager = CrossPromotionManager.Instance;
+		manager.Initialize(new System.Collections.Generic.List<CrossPromotionAd> { new CrossPromotionAd(url, "file://" + Png(), AdType.Bubble) }, manager.proxy);
+		manager.DestroyAd();
+		BubbleCPView view = (BubbleCPView)manager.InstantiateAd();
+		Play.Frames(1);
 		Play.Until(() => view.bubblesInstances.Count > 0, 600);
 		BubbleController bubble = view.bubblesInstances[0];
+		Assert.NotNull(bubble.crossPromotionAd.image);
+		Assert.Equal(BubbleMode.small, (BubbleMode)bubble.crossPromotionAd.crossPromotionMode);
 		TapOn(view, bubble);
 		Play.Frames(30);
 		Assert.False(bubble.docked);
 		TapOn(view, bubble);
 		Play.Frames(70);
-		Assert.Equal(new[] { bubble.crossPromotionAd.url }, Engine.OpenedUrls);
-		Assert.StartsWith("https://play.google.com/store/apps/details?id=com.samplegames.", bubble.crossPromotionAd.url);
+		Assert.Equal(new[] { url }, Engine.OpenedUrls);
 		Assert.True(bubble == null);
 	}
 
@@ -119,16 +125,14 @@ public class PromotionLanguageTests
 		Assert.Same(Game.Instance.getPrefabsList().RussianFont, GameObject.Find("GuiMissions(Clone)/text_pause").GetComponent<TextMesh>().font);
 	}
 
-	// The remote config's interstitials (an image as a local PNG file) and their size: the main menu shows one, in the
-	// size's panel, and its install button opens the ad's URL and closes it.
+	// The remote config's interstitials (an image as a local PNG file, one missing) and their size: the main menu shows
+	// the one whose image downloaded, in the size's panel, and its install button opens the ad's URL and closes it.
 	[Fact]
 	public void MainMenuShowsTheRemoteInterstitialWhoseInstallOpensItsUrl()
 	{
-		string image = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "AlbeTix.Tests", System.Guid.NewGuid().ToString("N") + ".png");
-		System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(image));
-		System.IO.File.WriteAllBytes(image, new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 8, 0, 0, 0, 4 });
+		string image = Png();
 		string url = "https://play.google.com/store/apps/details?id=com.example.racer";
-		Play.Start(commands: new[] { "remote crosspromotion_insterstitial_list {\"insterstitials\":[{\"url\":\"" + url + "\",\"imageUrl\":\"file://" + image + "\"}]}",
+		Play.Start(commands: new[] { "remote crosspromotion_insterstitial_list {\"insterstitials\":[{\"url\":\"https://play.google.com/store/apps/details?id=com.example.puzzle\",\"imageUrl\":\"file://" + image + ".missing\"},{\"url\":\"" + url + "\",\"imageUrl\":\"file://" + image + "\"}]}",
 			"remote cross_promo_interstial_mode 2" });
 		InterstitialCPView view = Object.FindObjectOfType<InterstitialCPView>();
 		Assert.True(view.transform.Find("Big_Vertical/Horizontal/Icon").gameObject.activeInHierarchy);
@@ -140,8 +144,28 @@ public class PromotionLanguageTests
 		Assert.NotNull(Object.FindObjectOfType<BubbleCPView>());
 	}
 
-	// Downloads fail here: the manager keeps the default type (no interstitial is ready); a bubble shows the ad without
-	// its image, a banner waits for one.
+	// An interstitial asked for when its only image has failed closes itself.
+	[Fact]
+	public void InterstitialWithNoDownloadedImageClosesItself()
+	{
+		Play.Start(commands: new[] { "remote crosspromotion_insterstitial_list {\"insterstitials\":[{\"url\":\"https://play.google.com/store/apps/details?id=com.example.racer\",\"imageUrl\":\"file://" + Png() + ".missing\"}]}" });
+		CrossPromotionManager.Instance.DestroyAd();
+		ACPView view = CrossPromotionManager.Instance.InstantiateAd(AdType.Interstitial);
+		Play.Frames(2);
+		Assert.True(view == null);
+	}
+
+	// An 8x4 PNG file's header, all the engine reads.
+	static string Png()
+	{
+		string image = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "AlbeTix.Tests", System.Guid.NewGuid().ToString("N") + ".png");
+		System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(image));
+		System.IO.File.WriteAllBytes(image, new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 8, 0, 0, 0, 4 });
+		return image;
+	}
+
+	// Downloads fail here: the manager keeps the default type (no interstitial is ready); a bubble view shows no ad, a
+	// banner waits for one.
 	[Theory]
 	[InlineData(AdType.Bubble)]
 	[InlineData(AdType.Banner)]
@@ -156,7 +180,7 @@ public class PromotionLanguageTests
 		Play.Frames(60);
 		Assert.Equal(type, view.adType);
 		if (view is BubbleCPView bubbles)
-			Assert.Equal(BubbleMode.small, (BubbleMode)bubbles.bubblesInstances.Single().crossPromotionAd.crossPromotionMode);
+			Assert.Empty(bubbles.bubblesInstances);
 		else
 			Assert.False(((UnityEngine.UI.Image)Field(view, "m_Image")).gameObject.activeSelf);
 	}

@@ -44,6 +44,7 @@ namespace MeldaNex
          			{
 					Debug.LogError(string.Format("MeldaNex.ExperimentIconHttpDownloader.DownloadIconRoutine.Error: {0}", www.error));
         			}
+        			www.Dispose();
 
         			if(iconDownloadedCallback != null)
         			{

@@ -163,7 +163,8 @@ namespace AlbeTix.CrossPromotion
 						m_button.onClick.RemoveListener (OnAdClicked);
 						m_button.onClick.AddListener (OnAdClicked);
 					}
-					m_Image.sprite = crossPromotionAd.image;
+					if (m_Image != null)
+						m_Image.sprite = crossPromotionAd.image;
 					crossPromotionAd.isShowed = true;
 					if (!m_IsActive)
 						m_IsActive = true;

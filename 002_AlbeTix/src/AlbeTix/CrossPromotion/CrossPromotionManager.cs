@@ -125,7 +125,8 @@ namespace AlbeTix.CrossPromotion
             {
                 try
                 {
-                    m_Image = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), Vector2.one * 0.5F);
+                    Texture2D texture = www.texture;
+                    m_Image = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.one * 0.5F);
                     m_IsAvailable = true;
                 }
                 catch (Exception e)
@@ -137,6 +138,7 @@ namespace AlbeTix.CrossPromotion
                     #endregion
                 }
             }
+            www.Dispose();
             if (callback != null)
             {
                 callback(this);
@@ -164,6 +166,7 @@ namespace AlbeTix.CrossPromotion
         private GameObject m_InfoPanel;
 
         private List<CrossPromotionAd> m_AdsList = new List<CrossPromotionAd>();
+        private List<CrossPromotionAd> m_AdsDownloading = new List<CrossPromotionAd>();
         private bool m_IsInitialized = false;
         private OnGetNextAd m_OnGetNextAdCallback;
         private AdType m_AdTypeNextAd;
@@ -246,7 +249,7 @@ namespace AlbeTix.CrossPromotion
         public void Initialize(List<CrossPromotionAd> adsList, ICrossPromotionProxy proxy)
         {
             m_Proxy = proxy;
-            m_AdsList.AddRange(adsList);
+            m_AdsList.AddRange(adsList.Where(x => !m_AdsList.Any(y => y.url == x.url && y.imageUrl == x.imageUrl && y.adType == x.adType)).ToList());
             TryDownloadAdNotAvailable();
             m_IsInitialized = true;
 
@@ -262,8 +265,9 @@ namespace AlbeTix.CrossPromotion
                     CrossPromotionAd crossPromotionAd = m_AdsList[i];
                     if (crossPromotionAd != null && !crossPromotionAd.isAvailable)
                     {
+                        m_AdsDownloading.Add(crossPromotionAd);
                         StartCoroutine(crossPromotionAd.DownloadImage(DownloadNextAd));
-                        m_LastAdTryDownload = i;
+                        m_LastAdTryDownload = i + 1;
                     }
                 }
             }
@@ -271,6 +275,7 @@ namespace AlbeTix.CrossPromotion
 
         private void DownloadNextAd(CrossPromotionAd crossPromotionAd)
         {
+            m_AdsDownloading.Remove(crossPromotionAd);
             TryDownloadAdNotAvailable();
             if (m_OnGetNextAdCallback != null && m_AdTypeNextAd == crossPromotionAd.adType)
             {
@@ -318,7 +323,7 @@ namespace AlbeTix.CrossPromotion
         {
             if (random)
             {
-                List<CrossPromotionAd> adList = GetAdsList(adType);
+                List<CrossPromotionAd> adList = GetAdsListAvailable(adType);
                 return adList.ElementAtOrDefault(UnityEngine.Random.Range(0, adList.Count));
             }
             else
@@ -329,7 +334,7 @@ namespace AlbeTix.CrossPromotion
 
         public bool HasAdNotDownloaded(AdType adType)
         {
-            return GetAdsList(adType).Where(x => !x.isAvailable).Count() > 0;
+            return m_AdsDownloading.Where(x => x.adType == adType).Count() > 0;
         }
 
         public bool HasAnyAdAvailable(AdType adType)

@@ -44,7 +44,7 @@ namespace AlbeTix.CrossPromotion
 
 			m_AutoReset = GetAutoReset ();
 
-            if(CrossPromotionManager.Instance.HasAdAvailable() == false)
+            if(CrossPromotionManager.Instance.HasAdAvailable(adType) == false)
             {
                 if (m_AutoReset)
                 {
@@ -66,6 +66,11 @@ namespace AlbeTix.CrossPromotion
 
         private void OnCreateAd(CrossPromotionAd crossPromotionAd)
         {
+            if (crossPromotionAd == null)
+            {
+                DestroySelf();
+                return;
+            }
 
             //get size
             m_SizeTypeDefault = GetSizeType();

@@ -39,9 +39,17 @@ namespace AlbeTix.CrossPromotion
 
             InitCrossPromotion();
         }
+
+        private void OnDestroy()
+        {
+            if (IxviRo.GetInstance() != null)
+                IxviRo.GetInstance().onFetchCompleted -= OnRemoteConfigFetchCompleted;
+        }
         
         private void OnRemoteConfigFetchCompleted()
         {
+            m_IsInitialized = false;
+            m_AdsList.Clear();
             InitCrossPromotion();
         }
 

@@ -60,7 +60,8 @@ namespace AlbeTix.IxviRo.CrossPromotion
 
 				try
 				{
-					_image = Sprite.Create (www.texture, new Rect (0, 0, www.texture.width, www.texture.height), Vector2.one*0.5f, 56.0f);
+					Texture2D texture = www.texture;
+					_image = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), Vector2.one*0.5f, 56.0f);
 					Debug.Log ("IxviRo image creation");
 					if(_image != null)
 					{
@@ -84,6 +85,7 @@ namespace AlbeTix.IxviRo.CrossPromotion
 			{
 				Debug.Log ("IxviRo image download error");
 			}
+			www.Dispose();
 
 			if(callback != null)
 			{
