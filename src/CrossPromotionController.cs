@@ -499,7 +499,7 @@ public class CrossPromotionController : MonoBehaviour {
 		if(_isDocking || !this)
 			return;
 
-		if((bool)_lastBubble && _lastBubble.docked == true)
+		if(_lastBubble && _lastBubble.docked == true)
 		{
 			_lastBubble.docked = false;
 		}
