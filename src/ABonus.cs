@@ -43,18 +43,18 @@ public abstract class ABonus : MonoBehaviour {
             pos = new Vector3();
             pos.z = distanceCreate;
 
-            GameObject go = (GameObject)Instantiate(modules[i], pos, Quaternion.identity);
+            GameObject go = Instantiate(modules[i], pos, Quaternion.identity);
             go.transform.parent = transform;
 
             obstacles.Add(go.transform);
 
             GameObject goStreet;
             if (i == 0) {
-                goStreet = (GameObject)Instantiate(initStreet, pos, Quaternion.identity);
+                goStreet = Instantiate(initStreet, pos, Quaternion.identity);
             } else if (i == maxModule - 1) {
-                goStreet = (GameObject)Instantiate(finishStreet, pos, Quaternion.identity);
+                goStreet = Instantiate(finishStreet, pos, Quaternion.identity);
             } else {
-                goStreet = (GameObject)Instantiate(randomStreet[(Random.Range(0, randomStreet.Length))], pos, Quaternion.identity);
+                goStreet = Instantiate(randomStreet[(Random.Range(0, randomStreet.Length))], pos, Quaternion.identity);
             }
             goStreet.transform.parent = transform;
 

@@ -9,10 +9,10 @@ public class GuiDayGiftController : MonoBehaviour {
 		SurpriseManager m = new SurpriseManager();
 		GameObject G;
 		if (m.getDayNumber() == 5) {
-			G = (GameObject)Instantiate(DailyGift5);
+			G = Instantiate(DailyGift5);
 
 		} else {
-			G = (GameObject)Instantiate(DailyGift1234);
+			G = Instantiate(DailyGift1234);
 		}
 		G.transform.parent = transform;
 	}

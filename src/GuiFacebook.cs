@@ -365,7 +365,7 @@ public class GuiFacebook : MonoBehaviour {
     {
         float itemSeparation = 1.2f;
 
-        GameObject go = (GameObject)Instantiate(_rankingItemPrefab, _rankingContainer.transform.position + (Vector3.down * itemSeparation * _rankingIndex), Quaternion.identity);
+        GameObject go = Instantiate(_rankingItemPrefab, _rankingContainer.transform.position + (Vector3.down * itemSeparation * _rankingIndex), Quaternion.identity);
 
         go.transform.parent = _rankingContainer.transform;
         go.SetActive(true);
@@ -466,7 +466,7 @@ public class GuiFacebook : MonoBehaviour {
         Debug.Log(" AddGiftItem() "+pGift.id +" "+pGift.surprise.ToString());
         float itemSeparation = 1.2f;
 
-        GameObject go = (GameObject)Instantiate(_giftItemPrefab, _giftContainer.transform.position + (Vector3.down * itemSeparation * _giftIndex), Quaternion.identity);
+        GameObject go = Instantiate(_giftItemPrefab, _giftContainer.transform.position + (Vector3.down * itemSeparation * _giftIndex), Quaternion.identity);
 
         go.transform.parent = _giftContainer.transform;
         go.SetActive(true);

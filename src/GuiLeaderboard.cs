@@ -78,7 +78,7 @@ public class GuiLeaderboard : MonoBehaviour {
         string userID = GoogleServiceManager.instance.GetUserID();
         for (int i = 0; i < users.Length; i++)
         {
-            GameObject objInstance = (GameObject)Instantiate(userID == users[i].id ? m_objOwnLeaderboard : m_objLeaderboard);
+            GameObject objInstance = Instantiate(userID == users[i].id ? m_objOwnLeaderboard : m_objLeaderboard);
             objInstance.transform.SetParent(m_leaderboardContainer.transform, false);
 
             LeaderboardItem itemScript = new LeaderboardItem(objInstance);

@@ -447,7 +447,7 @@ public class ObjectSpawner : MonoBehaviour
         {
             if (UnityEngine.Random.Range(0.0f, 100.0f) < _chancePercentageBox)
             {
-                GameObject box = Instantiate(_surpriseBox) as GameObject;
+                GameObject box = Instantiate(_surpriseBox);
                 box.transform.position = new Vector3(UnityEngine.Random.Range(-1, 2) * 3.1666667f, _pogoCoinsPosition.y, _pogoCoinsPosition.z);
                 _isCreateBox = true;
             }

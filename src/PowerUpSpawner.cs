@@ -104,7 +104,7 @@ public class PowerUpSpawner : MonoBehaviour {
                 point.x = 0;
             }
 
-            GameObject powerUpObj = Instantiate(((GameObject)powerUps[UnityEngine.Random.Range(0, powerUps.Count)]), point, Quaternion.identity) as GameObject;
+            GameObject powerUpObj = Instantiate(((GameObject)powerUps[UnityEngine.Random.Range(0, powerUps.Count)]), point, Quaternion.identity);
             powerUpObj.transform.parent = Game.Instance.getPowerUpsRoot();
         }
 

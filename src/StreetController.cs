@@ -68,7 +68,7 @@ public class StreetController : MonoBehaviour
 
         if (go != null)
         {
-            obstacle = Instantiate(go, obstaclePosition, Quaternion.identity) as GameObject;
+            obstacle = Instantiate(go, obstaclePosition, Quaternion.identity);
             obstacle.transform.parent = Game.Instance.getObstaclesRoot().transform;
         }
     }

@@ -164,7 +164,7 @@ namespace AlbeTix.CrossPromotion
                 m_LastBubble.docked = false;
             }
 
-            Transform bubbleTransform = ((GameObject)Instantiate(m_Bubble, m_BubbleContent, true)).transform;
+            Transform bubbleTransform = Instantiate(m_Bubble, m_BubbleContent, true).transform;
             bubbleTransform.gameObject.SetActive(true);
             bubbleTransform.position = GetDockPositionInstantiate();
             bubbleTransform.rotation = Quaternion.identity;
