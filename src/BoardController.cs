@@ -60,7 +60,7 @@ public class BoardController : MonoBehaviour
         return null;
     }
 
-    public void ReplaceAnimator(ref Animator animator, eCharacterType name)
+    public void ReplaceAnimator(ref Animator animator, eCharacterType characterType)
     {
         var overrideController = animator.runtimeAnimatorController as AnimatorOverrideController;
 
@@ -83,7 +83,7 @@ public class BoardController : MonoBehaviour
 
         foreach (var pair in _animationOverride)
         {
-            if (pair.isAnimationsPlayer((int)name))
+            if (pair.isAnimationsPlayer((int)characterType))
             {
                 _overrideController[pair.original] = pair.aReemplazar;
             }

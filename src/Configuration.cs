@@ -48,8 +48,8 @@ public class Configuration
 		get {
 			if (g_instance == null) {
 				g_instance = new Configuration();
-				int charType = (int)g_instance.getSkinType();
-				if(charType == 100){
+				int skinType = (int)g_instance.getSkinType();
+				if(skinType == 100){
 					g_instance.setSkinType(eCharacterType.character1, eSkinType.skin0);
 					g_instance.setCharacterType(eCharacterType.character1);
 				}

@@ -13,10 +13,10 @@ public class FrameLanguageScaler : MonoBehaviour
 	
 	private void Start()
 	{
-		int language= languageScale();
-		if (language!= -1)
+		int scaleIndex= languageScale();
+		if (scaleIndex!= -1)
 		{
-			this.transform.localScale = new Vector3(scales[language].xScale, this.transform.localScale.y, this.transform.localScale.z);
+			this.transform.localScale = new Vector3(scales[scaleIndex].xScale, this.transform.localScale.y, this.transform.localScale.z);
 		}
 	}
 	

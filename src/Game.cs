@@ -1080,9 +1080,9 @@ public class Game : MonoBehaviour, IBXListener
 
 	void computeScore()
 	{
-		int _score = Configuration.Instance.getBestScore();
+		int _bestScore = Configuration.Instance.getBestScore();
 		int _newScore = Mathf.FloorToInt(this._score);
-		if(_newScore > _score){
+		if(_newScore > _bestScore){
 			NewRecord = true;
 			Configuration.Instance.reportScore(_newScore);
 		}

@@ -34,8 +34,8 @@ public class GuiAgeAndGender : MonoBehaviour
 	{
 		PlayerPrefs.SetString("gender", this.playerGender);
 		PlayerPrefs.SetInt("age", this.playerAge);
-		int intProperty = IxviRo.GetInstance().GetIntProperty("age_limit", 13);
-		IxviRo.GetInstance().SetChildDirectedTreatment(this.playerAge < intProperty);
+		int ageLimit = IxviRo.GetInstance().GetIntProperty("age_limit", 13);
+		IxviRo.GetInstance().SetChildDirectedTreatment(this.playerAge < ageLimit);
 		IxviRo.GetInstance().InitAdNetworks();
 		AnalyticsUtils.SaveEventPlayerAge(this.playerAge);
 		AnalyticsUtils.SaveEventPlayerGender(this.playerGender);
@@ -45,11 +45,11 @@ public class GuiAgeAndGender : MonoBehaviour
 
 	public void OnAgeSet(string ageString)
 	{
-		int num = -1;
-		int.TryParse(ageString, out num);
-		if (num > 0 && num < 120)
+		int age = -1;
+		int.TryParse(ageString, out age);
+		if (age > 0 && age < 120)
 		{
-			this.playerAge = num;
+			this.playerAge = age;
 			this.ageSet = true;
 		}
 		else

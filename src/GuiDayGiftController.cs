@@ -6,14 +6,14 @@ public class GuiDayGiftController : MonoBehaviour {
 
 	void Awake() {
 		Debug.Log("----GuiDailyGiftController----");
-		SurpriseManager m = new SurpriseManager();
-		GameObject G;
-		if (m.getDayNumber() == 5) {
-			G = Instantiate(DailyGift5);
+		SurpriseManager surpriseManager = new SurpriseManager();
+		GameObject giftPanel;
+		if (surpriseManager.getDayNumber() == 5) {
+			giftPanel = Instantiate(DailyGift5);
 
 		} else {
-			G = Instantiate(DailyGift1234);
+			giftPanel = Instantiate(DailyGift1234);
 		}
-		G.transform.parent = transform;
+		giftPanel.transform.parent = transform;
 	}
 }

@@ -178,40 +178,40 @@ public class LabelsHud : MonoBehaviour
 
     string GetLanguage()
     {
-        string x;
+        string languageCode;
         if (LanguageSettings.currentLanguage == Language.SystemLanguage.Spanish)
         {
-            x = "es";
+            languageCode = "es";
         }
         else if (LanguageSettings.currentLanguage == Language.SystemLanguage.English)
         {
-            x = "en";
+            languageCode = "en";
         }
         else if (LanguageSettings.currentLanguage == Language.SystemLanguage.Russian)
         {
-            x = "ru";
+            languageCode = "ru";
         }
         else if (LanguageSettings.currentLanguage == Language.SystemLanguage.Portuguese)
         {
-            x = "pt";
+            languageCode = "pt";
         }
         else if (LanguageSettings.currentLanguage == Language.SystemLanguage.German)
         {
-            x = "de";
+            languageCode = "de";
         }
         else if (LanguageSettings.currentLanguage == Language.SystemLanguage.Italian)
         {
-            x = "it";
+            languageCode = "it";
         }
         else if (LanguageSettings.currentLanguage == Language.SystemLanguage.French)
         {
-            x = "fr";
+            languageCode = "fr";
         }
         else
         {
-            x = "en";
+            languageCode = "en";
         }
 
-        return x;
+        return languageCode;
     }
 }

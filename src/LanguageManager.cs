@@ -37,9 +37,9 @@ public class LanguageManager : ILanguageManager
 			try
 			{
 				xmlDocument.LoadXml(textAsset.text);
-				List<string> layerNames = new List<string>(getXMLelementByAttribute(xmlDocument, "languagessupported").Split(';'));
+				List<string> languageNames = new List<string>(getXMLelementByAttribute(xmlDocument, "languagessupported").Split(';'));
 				SystemLanguage language = LanguageUtils.ConvertSystemLanguageUnityToCustom(Application.systemLanguage);
-				if (layerNames.Contains(language.ToString()))
+				if (languageNames.Contains(language.ToString()))
 				{
 					m_currentLanguage = (language);
 				}
@@ -101,8 +101,8 @@ public class LanguageManager : ILanguageManager
 		try
 		{
 			xmlDocument.LoadXml(textAsset.text);               
-			List<string> layerNames = new List<string>(getXMLelementByAttribute(xmlDocument, "languagessupported").Split(';'));
-			foreach (string languageStr in layerNames)
+			List<string> languageNames = new List<string>(getXMLelementByAttribute(xmlDocument, "languagessupported").Split(';'));
+			foreach (string languageStr in languageNames)
 			{
 				listResult.Add((SystemLanguage)System.Enum.Parse(typeof(SystemLanguage), languageStr, true));
 			}

@@ -144,22 +144,22 @@ public class MaterialsController : MonoBehaviour
 
     private void updateCurrent()
     {
-        float m = Game.Instance.getPlayerController().getForwardVelocity() * 0.1f * _vel;
+        float speed = Game.Instance.getPlayerController().getForwardVelocity() * 0.1f * _vel;
         if (_currentDespX > _targetDespX)
         {
-            _currentDespX -= m * Time.deltaTime;
+            _currentDespX -= speed * Time.deltaTime;
         }
         else
         {
-            _currentDespX += m * Time.deltaTime;
+            _currentDespX += speed * Time.deltaTime;
         }
         if (_currentDespY > _targetDespY)
         {
-            _currentDespY -= m * Time.deltaTime;
+            _currentDespY -= speed * Time.deltaTime;
         }
         else
         {
-            _currentDespY += m * Time.deltaTime;
+            _currentDespY += speed * Time.deltaTime;
         }
         _updateMaterials = Mathf.Abs(_currentDespX - _targetDespX) > 0.1f || Mathf.Abs(_currentDespY - _targetDespY) > 0.1f;
     }

@@ -514,10 +514,10 @@ public class ObjectSpawner : MonoBehaviour
         {
             _spawnPogoCoins = false;
             _pogoCoinsPosition = _pogoCoinsPosition + new Vector3(0, _verticalSpeedPogoJump * _avanceDelta * 2, _forwardSpeed * _avanceDelta);
-            float num = 3.1666667f * UnityEngine.Random.Range(-1, 2);
+            float laneOffset = 3.1666667f * UnityEngine.Random.Range(-1, 2);
             _pogoCoinsPosition.x = 0;
             GameObject pu;
-            pu = Instantiate(_prefabs.getPowerUp(ePowerUpType.scoremultiplier), _pogoCoinsPosition + Vector3.right * num, Quaternion.identity);
+            pu = Instantiate(_prefabs.getPowerUp(ePowerUpType.scoremultiplier), _pogoCoinsPosition + Vector3.right * laneOffset, Quaternion.identity);
             pu.transform.parent = Game.Instance.getPowerUpsRoot();
         }
     }

@@ -218,7 +218,7 @@ public class SurpriseManager
 
     private eBoardType CalcDailyGiftBoard()
     {
-        List<eBoardType> moles = new List<eBoardType>();
+        List<eBoardType> candidates = new List<eBoardType>();
         ProductBoard product;
 
         for (int i = 0; i < 30; i++)
@@ -226,12 +226,12 @@ public class SurpriseManager
             product = MyStore.Instance.FindProductBoard((eBoardType)(i));
             if (product.stock == 0)
             {
-                moles.Add(product.BoardType);
+                candidates.Add(product.BoardType);
             }
         }
-        if (moles.Count > 0)
+        if (candidates.Count > 0)
         {
-            return moles[UnityEngine.Random.Range(0, moles.Count)];
+            return candidates[UnityEngine.Random.Range(0, candidates.Count)];
         }
         else
         {
@@ -241,7 +241,7 @@ public class SurpriseManager
 
     private sDailyGift CalcDailyGiftCharacter()
     {
-        List<sGiftCharacter> moles = new List<sGiftCharacter>();
+        List<sGiftCharacter> candidates = new List<sGiftCharacter>();
         ProductCharacter product;
         ProductCharacterSkin productSkin;
         for (int i = 1; i < 15; i++)
@@ -249,7 +249,7 @@ public class SurpriseManager
             product = MyStore.Instance.FindProductCharacter((eCharacterType)(i));
             if (product.stock == 0)
             {
-                moles.Add(new sGiftCharacter((eCharacterType)(i), eSkinType.skin0, false));
+                candidates.Add(new sGiftCharacter((eCharacterType)(i), eSkinType.skin0, false));
             }
             else
             {
@@ -260,26 +260,26 @@ public class SurpriseManager
                     {
                         if (productSkin.stock == 0)
                         {
-                            moles.Add(new sGiftCharacter((eCharacterType)(i), (eSkinType)(j), true));
+                            candidates.Add(new sGiftCharacter((eCharacterType)(i), (eSkinType)(j), true));
                         }
                     }
                 }
             }
         }
         sDailyGift gift;
-        if (moles.Count > 0)
+        if (candidates.Count > 0)
         {
             gift = new sDailyGift();
-            sGiftCharacter mole = moles[UnityEngine.Random.Range(0, moles.Count)];
-            gift.Character = mole.character;
-            if (!mole.characterBuyed)
+            sGiftCharacter candidate = candidates[UnityEngine.Random.Range(0, candidates.Count)];
+            gift.Character = candidate.character;
+            if (!candidate.characterBuyed)
             {
                 gift.Gift = eDailyGift.character;
             }
             else
             {
                 gift.Gift = eDailyGift.skin;
-                gift.Skin = mole.skin;
+                gift.Skin = candidate.skin;
 
             }
         }

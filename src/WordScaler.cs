@@ -21,21 +21,21 @@ public class WordScaler : MonoBehaviour
     }
 
 
-    public void ResizeText(string str2)
+    public void ResizeText(string text)
     {
-        float x = defaultCharacterSize;
+        float characterSize = defaultCharacterSize;
 
-        if(str2.Length > defaultText.Length)
+        if(text.Length > defaultText.Length)
         {
-            x = defaultCharacterSize * ( (float)defaultText.Length / (float)str2.Length * m_factor );
+            characterSize = defaultCharacterSize * ( (float)defaultText.Length / (float)text.Length * m_factor );
         }
         else
         {
-            x = defaultCharacterSize;
+            characterSize = defaultCharacterSize;
         }
 
-        myTextMesh.text = str2;
-        myTextMesh.characterSize = x;
+        myTextMesh.text = text;
+        myTextMesh.characterSize = characterSize;
     }
 
 } 

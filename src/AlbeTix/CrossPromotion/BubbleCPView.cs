@@ -182,40 +182,40 @@ namespace AlbeTix.CrossPromotion
 
         Vector3 GetDockPosition()
         {
-            Vector3 desktopDockPositionFinal;
+            Vector3 dockPosition;
 
             switch (m_DockPosition)
             {
                 case DockPosition.TopLeft:
-                    desktopDockPositionFinal = new Vector3(m_CameraBounds.min.x, m_CameraBounds.max.y, transform.position.z);
+                    dockPosition = new Vector3(m_CameraBounds.min.x, m_CameraBounds.max.y, transform.position.z);
                     break;
                 case DockPosition.TopCenter:
-                    desktopDockPositionFinal = new Vector3(m_CameraBounds.center.x, m_CameraBounds.max.y, transform.position.z);
+                    dockPosition = new Vector3(m_CameraBounds.center.x, m_CameraBounds.max.y, transform.position.z);
                     break;
                 case DockPosition.TopRight:
-                    desktopDockPositionFinal = new Vector3(m_CameraBounds.max.x, m_CameraBounds.max.y, transform.position.z);
+                    dockPosition = new Vector3(m_CameraBounds.max.x, m_CameraBounds.max.y, transform.position.z);
                     break;
                 case DockPosition.MiddleLeft:
-                    desktopDockPositionFinal = new Vector3(m_CameraBounds.min.x, m_CameraBounds.center.y, transform.position.z);
+                    dockPosition = new Vector3(m_CameraBounds.min.x, m_CameraBounds.center.y, transform.position.z);
                     break;
                 case DockPosition.MiddleRight:
-                    desktopDockPositionFinal = new Vector3(m_CameraBounds.max.x, m_CameraBounds.center.y, transform.position.z);
+                    dockPosition = new Vector3(m_CameraBounds.max.x, m_CameraBounds.center.y, transform.position.z);
                     break;
                 case DockPosition.BottomLeft:
-                    desktopDockPositionFinal = new Vector3(m_CameraBounds.min.x, m_CameraBounds.min.y, transform.position.z);
+                    dockPosition = new Vector3(m_CameraBounds.min.x, m_CameraBounds.min.y, transform.position.z);
                     break;
                 case DockPosition.BottomCenter:
-                    desktopDockPositionFinal = new Vector3(m_CameraBounds.center.x, m_CameraBounds.min.y, transform.position.z);
+                    dockPosition = new Vector3(m_CameraBounds.center.x, m_CameraBounds.min.y, transform.position.z);
                     break;
                 case DockPosition.BottomRight:
-                    desktopDockPositionFinal = new Vector3(m_CameraBounds.max.x, m_CameraBounds.min.y, transform.position.z);
+                    dockPosition = new Vector3(m_CameraBounds.max.x, m_CameraBounds.min.y, transform.position.z);
                     break;
                 default:
-                    desktopDockPositionFinal = new Vector3(m_CameraBounds.max.x, m_CameraBounds.max.y, transform.position.z);
+                    dockPosition = new Vector3(m_CameraBounds.max.x, m_CameraBounds.max.y, transform.position.z);
                     break;
             }
 
-            return desktopDockPositionFinal;
+            return dockPosition;
         }
 
         Vector3 GetDockPositionInstantiate()
@@ -349,9 +349,9 @@ namespace AlbeTix.CrossPromotion
         {
             Vector3 worldPosition = camera.ScreenToWorldPoint(position);
 
-            Vector2 cameraPos = new Vector2(worldPosition.x, worldPosition.y);
+            Vector2 point2D = new Vector2(worldPosition.x, worldPosition.y);
 
-            Collider2D collider = Physics2D.OverlapPoint(cameraPos);
+            Collider2D collider = Physics2D.OverlapPoint(point2D);
 
             if(collider != null)
             {

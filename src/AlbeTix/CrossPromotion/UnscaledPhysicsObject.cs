@@ -110,8 +110,8 @@ namespace AlbeTix.CrossPromotion {
 							}
 						}
 
-						UnscaledPhysicsObject thisColliderObject = otherCollider.GetComponent<UnscaledPhysicsObject> ();
-						if (thisColliderObject) {
+						UnscaledPhysicsObject otherColliderObject = otherCollider.GetComponent<UnscaledPhysicsObject> ();
+						if (otherColliderObject) {
 
 
 
@@ -129,12 +129,12 @@ namespace AlbeTix.CrossPromotion {
 
 									foreach (var hit in rayCastHits) {
 										if (hit.collider == otherCollider) {
-											collisions.Add (new UnscaledCollision (hit.point,hit.normal, thisColliderObject,this));
+											collisions.Add (new UnscaledCollision (hit.point,hit.normal, otherColliderObject,this));
 											break;
 										}
 									}
 								} else {
-									collisions.Add (new UnscaledCollision (transform.position, otherCollider.transform.forward, thisColliderObject,this));
+									collisions.Add (new UnscaledCollision (transform.position, otherCollider.transform.forward, otherColliderObject,this));
 								}
 
 							}else if(otherCollider is BoxCollider2D){
@@ -151,7 +151,7 @@ namespace AlbeTix.CrossPromotion {
 										RaycastHit2D[] rayCastHits = Physics2D.RaycastAll (ray.origin,ray.direction,scaledColliderRadius * 2,1 << otherCollider.gameObject.layer);
 										foreach (var hit in rayCastHits) {
 											if (hit.collider == otherCollider) {
-												collisions.Add (new UnscaledCollision (hit.point,hit.normal, thisColliderObject,this));
+												collisions.Add (new UnscaledCollision (hit.point,hit.normal, otherColliderObject,this));
 												boxColliderHit = true;
 												break;
 											}
@@ -172,15 +172,15 @@ namespace AlbeTix.CrossPromotion {
 										ray.origin = scaledColliderPosition - ray.direction * scaledColliderRadius;
 									}
 									if(boxColliderHit == false){
-										collisions.Add (new UnscaledCollision (transform.position, otherCollider.transform.forward, thisColliderObject,this));
+										collisions.Add (new UnscaledCollision (transform.position, otherCollider.transform.forward, otherColliderObject,this));
 									}
 
 								}else {
-									collisions.Add (new UnscaledCollision (transform.position, otherCollider.transform.forward, thisColliderObject,this));
+									collisions.Add (new UnscaledCollision (transform.position, otherCollider.transform.forward, otherColliderObject,this));
 								}
 
 							}else{
-								collisions.Add (new UnscaledCollision (transform.position, otherCollider.transform.forward, thisColliderObject,this));
+								collisions.Add (new UnscaledCollision (transform.position, otherCollider.transform.forward, otherColliderObject,this));
 							}
 
 						}

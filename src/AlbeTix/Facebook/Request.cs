@@ -173,15 +173,15 @@
             if (result.Error == null)
             {
               Dictionary<string, object> dict    = Json.Deserialize(result.Text) as Dictionary<string, object>;
-              bool                       success = false;
-              if (dict.ContainsKey("cancelled"))              success     = (bool)dict["cancelled"];
+              bool                       cancelled = false;
+              if (dict.ContainsKey("cancelled"))              cancelled   = (bool)dict["cancelled"];
               if (dict.ContainsKey("request"))                requestId   = (string)dict["request"];
               if (dict.ContainsKey("to"))
               {
                 List<object> to                               = (List<object>)dict["to"];
                 foreach (object id in to)                            this.recipients.Add((string)id);
               }
-              if (!success && this.recipients.Count > 0) sent = true;
+              if (!cancelled && this.recipients.Count > 0) sent = true;
               if (callback != null)                                  callback(this, requestId, recipients.ToArray());
             }
             else
@@ -206,15 +206,15 @@
             if (result.Error == null)
             {
               Dictionary<string, object> dict    = Json.Deserialize(result.Text) as Dictionary<string, object>;
-              bool                       success = false;
-              if (dict.ContainsKey("cancelled"))            success     = (bool)dict["cancelled"];
+              bool                       cancelled = false;
+              if (dict.ContainsKey("cancelled"))            cancelled   = (bool)dict["cancelled"];
               if (dict.ContainsKey("request"))              requestId   = (string)dict["request"];
               if (dict.ContainsKey("to"))
               {
                 List<object> to                             = (List<object>)dict["to"];
                 foreach (object id in to)                          this.recipients.Add((string)id);
               }
-              if (!success && this.recipients.Count > 0)   sent = true;
+              if (!cancelled && this.recipients.Count > 0)   sent = true;
               if (callback != null)                                callback(this, requestId, recipients.ToArray ());
             }
             else
@@ -241,15 +241,15 @@
               if (result.Error == null)
               {
                 Dictionary<string, object> dict    = Json.Deserialize(result.Text) as Dictionary<string, object>;
-                bool                       success = false;
-                if (dict.ContainsKey ("cancelled"))             success     = (bool)dict["cancelled"];
+                bool                       cancelled = false;
+                if (dict.ContainsKey ("cancelled"))             cancelled   = (bool)dict["cancelled"];
                 if (dict.ContainsKey ("request"))               requestId   = (string)dict["request"];
                 if (dict.ContainsKey ("to"))
                 {
                   List<object> to                               = (List<object>)dict ["to"];
                   foreach (object id in to)                           this.recipients.Add((string)id);
                 }
-                if (!success && this.recipients.Count > 0) sent = true;
+                if (!cancelled && this.recipients.Count > 0) sent = true;
                 if (callback != null)                                  callback(this, requestId, this.recipients.ToArray());
               }
               else
@@ -278,15 +278,15 @@
               if (result.Error == null)
               {
                 Dictionary<string, object> dict    = Json.Deserialize(result.Text) as Dictionary<string, object>;
-                bool                       success = false;
-                if (dict.ContainsKey ("cancelled"))             success     = (bool)dict["cancelled"];
+                bool                       cancelled = false;
+                if (dict.ContainsKey ("cancelled"))             cancelled   = (bool)dict["cancelled"];
                 if (dict.ContainsKey ("request"))               requestId   = (string)dict["request"];
                 if (dict.ContainsKey ("to"))
                 {
                   List<object> to                               = (List<object>)dict ["to"];
                   foreach (object id in to) this.recipients.Add((string)id);
                 }
-                if (!success && this.recipients.Count > 0) sent = true;
+                if (!cancelled && this.recipients.Count > 0) sent = true;
                 if (callback != null)                                  callback(this, requestId, this.recipients.ToArray());
               }
               else
