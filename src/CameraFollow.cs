@@ -94,9 +94,7 @@ public class CameraFollow : MonoBehaviour {
 
 			Vector3 direcCorrect = direction;
 			direcCorrect.z = 0;
-			bool good = Physics.Raycast (new Ray(start, direction), out hit, direction.magnitude, _layerGround);
-
-			if(good){
+			if(Physics.Raycast (new Ray(start, direction), out hit, direction.magnitude, _layerGround)){
 				if(hit.normal.y < 0){
                         position.y = Mathf.Lerp(position.y,  hit.point.y - 0.4f, heightDamping * 5 * _deltaTime);
 				}	

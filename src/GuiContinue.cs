@@ -196,8 +196,7 @@ public class GuiContinue : MonoBehaviour, IBXListener {
 
 	private void leerTouch (){
 		if (Input.GetKeyUp (KeyCode.Escape)) {
-			int aux = Mathf.FloorToInt (_timer);
-			_timer = (float)aux - 0.00001f;
+			_timer = Mathf.FloorToInt (_timer) - 0.00001f;
 		}
 	}
 

@@ -407,7 +407,7 @@ public class GuiIapStore : GuiStore, IBXListener
         }
         else
         {
-            GameObject pikeupCoinsPopUp = Game.Instance.addGui("GuiSkippedAd");
+            Game.Instance.addGui("GuiSkippedAd");
             UpdateCoins();
         }
 

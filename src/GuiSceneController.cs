@@ -11,7 +11,7 @@ public class GuiSceneController : MonoBehaviour {
 		GC.Collect ();
 		
 		if (Game.Instance.nextGui != string.Empty) {
-			GameObject newG = Instantiate (getGui (Game.Instance.nextGui));
+			Instantiate (getGui (Game.Instance.nextGui));
 			Game.Instance.nextGui = string.Empty;
 			
 		}

@@ -86,9 +86,7 @@ public class ManagerBonusStage : MonoBehaviour {
 		GameObject go = GameObject.Find("Obstacles");
 		if (go == null)
 			return;
-		Transform objt;
-		objt = go.transform;
-		foreach(Transform child in objt){
+		foreach(Transform child in go.transform){
 			if(!child.gameObject.activeInHierarchy)
 				child.gameObject.SetActive(true);
 		}
@@ -96,9 +94,7 @@ public class ManagerBonusStage : MonoBehaviour {
 		GameObject goCalles = GameObject.Find("Streets");
 		if (goCalles == null)
 			return;
-		Transform objCalles;
-		objCalles = goCalles.transform;
-		foreach(Transform childCalle in objCalles){
+		foreach(Transform childCalle in goCalles.transform){
 			if(!childCalle.gameObject.activeInHierarchy)
 				childCalle.gameObject.SetActive(true);
 		}
@@ -108,18 +104,14 @@ public class ManagerBonusStage : MonoBehaviour {
 		GameObject go = GameObject.Find("Obstacles");
 		if (go == null)
 			return;
-		Transform objt;
-		objt = go.transform;
-		foreach(Transform child in objt){
+		foreach(Transform child in go.transform){
 			if(child.gameObject.activeInHierarchy)
 				child.gameObject.SetActive(false);
 		}
 		GameObject goCalles = GameObject.Find("Streets");
 		if (goCalles == null)
 			return;
-		Transform objCalles;
-		objCalles = goCalles.transform;
-		foreach(Transform childCalle in objCalles){
+		foreach(Transform childCalle in goCalles.transform){
 			if(childCalle.gameObject.activeInHierarchy)
 				childCalle.gameObject.SetActive(false);
 		}

@@ -95,7 +95,6 @@ namespace MeldaNex
 
 		public void SortIconList()
 		{
-			SortedDictionary<string, string> sortedUrlList;
 			IComparer<string> sorter = null;
 
 			if (m_iconSortType == IconSorting.Random)
@@ -103,9 +102,7 @@ namespace MeldaNex
 				sorter = new IconRandomSorter();
 			}
 
-			sortedUrlList = sorter != null ? new SortedDictionary<string, string>(m_iconUrls, sorter) : new SortedDictionary<string, string>(m_iconUrls);
-
-			m_iconUrls = sortedUrlList;
+			m_iconUrls = sorter != null ? new SortedDictionary<string, string>(m_iconUrls, sorter) : new SortedDictionary<string, string>(m_iconUrls);
 		}
 
 		public int GetIconIndex(string id) {

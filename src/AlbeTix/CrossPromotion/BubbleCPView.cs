@@ -98,8 +98,7 @@ namespace AlbeTix.CrossPromotion
 
         public bool GetAutoReset()
         {
-            int value = CrossPromotionManager.Instance.proxy.GetIntProperty("cross_promotion_auto_reset", m_AutoReset ? 1 : 0);
-            return value == 1 ? true : false;
+            return CrossPromotionManager.Instance.proxy.GetIntProperty("cross_promotion_auto_reset", m_AutoReset ? 1 : 0) == 1 ? true : false;
         }
 
         private void OnDestroy()
@@ -112,9 +111,7 @@ namespace AlbeTix.CrossPromotion
 
         private BubbleMode GetBubbleMode()
         {
-            int value = CrossPromotionManager.Instance.proxy.GetIntProperty("cross_promo_mode", (int)m_bubbleModeDefault);
-
-            return (BubbleMode)value;
+            return (BubbleMode)CrossPromotionManager.Instance.proxy.GetIntProperty("cross_promo_mode", (int)m_bubbleModeDefault);
         }
 
         IEnumerator GetFirstAd()
@@ -507,9 +504,7 @@ namespace AlbeTix.CrossPromotion
 
         void AdjustDocks()
         {
-            Vector3 pos = GetDockPositionFinal();
-
-            m_QuantityPopup.transform.position = pos;
+            m_QuantityPopup.transform.position = GetDockPositionFinal();
         }
 
         void OnGetNextAd(CrossPromotionAd crossPromotionAd)

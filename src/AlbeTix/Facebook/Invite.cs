@@ -11,8 +11,7 @@ namespace AlbeTix.Facebook {
 		}
 
 		public void SendWithSelectorDialogExcludePendingUsers(string title, string message, Request.SendDelegate callback){
-			DialogFilterProvider dfp = new DialogFilterProvider();
-			dfp.NonRequestPendingUsers(delegate(DialogFilterProvider d) {
+			new DialogFilterProvider().NonRequestPendingUsers(delegate(DialogFilterProvider d) {
 				base.SendWithSelectorDialog(title, message, d, this.FillSendingData(new Dictionary<string, object>()), callback);
 			});
 		}

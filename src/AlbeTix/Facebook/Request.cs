@@ -386,8 +386,7 @@
                 List<object>  userRequests          = (List<object>)dict["data"];
                 foreach (object _request in userRequests)
                 {
-                  Dictionary<string, object> cdata     = (Dictionary<string, object>)_request;
-                  _requests.Add(new Request().Deserialize(cdata));
+                  _requests.Add(new Request().Deserialize((Dictionary<string, object>)_request));
                 }
 
                 if (callback != null) callback(_requests.ToArray());

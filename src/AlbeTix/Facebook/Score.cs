@@ -157,9 +157,7 @@
           List<object> rscores               = (List<object>)dict["data"];
           foreach (object rscore in rscores)
           {
-            Dictionary<string, object> cdata = (Dictionary<string, object>)rscore;
-            Score csc = Deserialize(cdata);
-            ret.Add(csc);
+            ret.Add(Deserialize((Dictionary<string, object>)rscore));
           }
 
           return ret.ToArray();

@@ -193,8 +193,7 @@ namespace Language.Components
             m_listSettingComponent.Clear();
 
             //copy the list each setting
-            AComponentsLanguageSettings<T, H> componentTmp = ((AComponentsLanguageSettings<T, H>)obj);
-            foreach (var item in componentTmp.listSettingComponent)
+            foreach (var item in ((AComponentsLanguageSettings<T, H>)obj).listSettingComponent)
             {
                 m_listSettingComponent.Add(item.Clone() as H);
             }
