@@ -139,7 +139,7 @@ public class CameraBonusStage : MonoBehaviour
                 // Active the guistartBonusStage
             GameObject guiStartBonus = Game.Instance.addGui("guiStartBonusStage");
             // Set de InitialName depending of bonusType
-            guiStartBonus.GetComponentInChildren<Language.Components.StringLanguageSettings>().SetIdString(((int)this.bonusType == 0) ? "text_china_town" : "text_downtown");
+            guiStartBonus.GetComponentInChildren<Language.Components.StringLanguageSettings>().SetIdString((this.bonusType == eTypeBonusStage.bonusChina) ? "text_china_town" : "text_downtown");
             this.isInit = false;
         }
 

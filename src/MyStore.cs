@@ -102,8 +102,8 @@ public class MyStore : MonoBehaviour
             }
         }
         // What the player has from the start: the first board and the first character.
-        FindProductBoard((eBoardType)0).stock = 1;
-        FindProductCharacter((eCharacterType)1).stock = 1;
+        FindProductBoard(eBoardType.board0).stock = 1;
+        FindProductCharacter(eCharacterType.character1).stock = 1;
     }
 
     private void Load()

@@ -152,17 +152,17 @@ namespace AlbeTix.CrossPromotion
 
         public  Orientation GetScreenOrientation()
         {
-            int screenOrientation;
+            Orientation screenOrientation;
             if (Screen.orientation == ScreenOrientation.Landscape ||
                 Screen.orientation == ScreenOrientation.LandscapeLeft ||
                 Screen.orientation == ScreenOrientation.LandscapeRight)
             {
-                screenOrientation = 1;
+                screenOrientation = Orientation.Horizontal;
             }
             else
-            screenOrientation = 0;
+            screenOrientation = Orientation.Vertical;
 
-            return (Orientation)screenOrientation;
+            return screenOrientation;
         }
 
         private InterstitialMode GetSizeType()
