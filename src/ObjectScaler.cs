@@ -42,14 +42,14 @@ public class ObjectScaler : MonoBehaviour
 	public GameObject IconSelect
 	{ get { return this._iconSelect; } }
 
-	public void IconButton(Sprite valuess)
+	public void IconButton(Sprite sprite)
 	{
-		_iconButton.sprite = valuess;
+		_iconButton.sprite = sprite;
 	}
 
-	public void GlowBoard(Sprite valuess)
+	public void GlowBoard(Sprite sprite)
 	{
-		_glowBoard.sprite = valuess;
+		_glowBoard.sprite = sprite;
 	}
 	
 
