@@ -1,5 +1,5 @@
 // The player's commands: frames, swipe, tap, key, press OBJECT METHOD [ARG], state; and the data the stand-ins' servers
-// would hold: remote KEY VALUE, friend NAME [SCORE], request FRIEND DATA, achievement ID TOTAL_STEPS.
+// would hold: remote KEY VALUE, crosspromotion LIST, friend NAME [SCORE], request FRIEND DATA, achievement ID TOTAL_STEPS.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -24,6 +24,7 @@ public static class Commands
 			case "press": return Press(w[1], w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
 			case "state": return State();
 			case "remote": IxviRo.GetInstance().SetRemoteValue(w[1], string.Join(" ", w.Skip(2))); return "";
+			case "crosspromotion": HostScenes.CrossPromotionList = string.Join(" ", w.Skip(1)); return "";
 			case "friend": FB.AddFriend(w[1], w.Length > 2 ? long.Parse(w[2]) : (long?)null); return "";
 			case "request": FB.RequestFrom(w[1], string.Join(" ", w.Skip(2))); return "";
 			case "achievement": GooglePlayGames.PlayGamesPlatform.Instance.SetAchievementTotalSteps(w[1], int.Parse(w[2])); return "";
@@ -98,6 +99,9 @@ public static class Commands
 			if (player != null)
 				s.AppendLine("player: " + player.transform.position);
 		}
+		AlbeTix.CrossPromotion.BubbleCPView bubbles = UnityEngine.Object.FindObjectOfType<AlbeTix.CrossPromotion.BubbleCPView>();
+		if (bubbles != null && bubbles.bubblesInstances?.Count > 0)
+			s.AppendLine("bubbles: " + string.Join(", ", bubbles.bubblesInstances.Select(b => b.crossPromotionAd.url + (b.docked ? " docked" : " undocked"))));
 		if (MyStore.Instance != null)
 			s.AppendLine("store coins: " + MyStore.Instance.FindCoin().stock + "  boards: " + MyStore.Instance.getProductCount("boards") + "  revives: " + MyStore.Instance.getProductCount("revives"));
 		s.AppendLine("best score: " + Configuration.Instance.getBestScore());

@@ -5,17 +5,13 @@ using Xunit;
 
 public class PromotionLanguageTests
 {
-	// The default ads' images can't download here: the manager is given one whose image is a local PNG file.
+	// The promotion server's list, given with the host's command, whose image is a local PNG file.
 	[Fact]
 	public void MainMenuShowsABubbleAdWhoseClickOpensTheStore()
 	{
-		Play.Start();
 		string url = "https://play.google.com/store/apps/details?id=com.samplegames.racer";
-		CrossPromotionManager manager = CrossPromotionManager.Instance;
-		manager.Initialize(new System.Collections.Generic.List<CrossPromotionAd> { new CrossPromotionAd(url, "file://" + Png(), AdType.Bubble) }, manager.proxy);
-		manager.DestroyAd();
-		BubbleCPView view = (BubbleCPView)manager.InstantiateAd();
-		Play.Frames(1);
+		Play.Start(commands: "crosspromotion 1#" + url + "#file://" + Png() + "#");
+		BubbleCPView view = Object.FindObjectOfType<BubbleCPView>();
 		Play.Until(() => view.bubblesInstances.Count > 0, 600);
 		BubbleController bubble = view.bubblesInstances[0];
 		Assert.NotNull(bubble.crossPromotionAd.image);
